@@ -257,7 +257,7 @@ public class OSManager
 
 	public virtual void ShowDialog(string title, string message, string yes, string no, System.Action<DialogResult> action){}
 	public virtual void ShowRateDialog(string msg, string rate, string remind, string declined, System.Action<DialogResult> action){}
-	public virtual void ShowMessage(string title, string msg, string ok, System.Action<DialogResult> action = null)
+	public virtual void ShowMessage(string title, string msg, string ok = "OK", System.Action<DialogResult> action = null)
     {
 		Debug.LogFormat("ShowMessage: title: {0}, msg: {1}, {2}", title, msg, ok);
         if (action != null)

@@ -177,7 +177,7 @@ public class SoundManager : Singleton<SoundManager>
 	/// BGMを再開します。
 	/// </summary>
 	/// <param name="isFade">フェードイン処理.</param>
-	public void ResumeBgm(bool isFade)
+	public void ResumeBgm(bool isFade = true)
 	{
 		if(_bgmEt != null){
 			_bgmEt.Audio.Resume();
@@ -190,7 +190,7 @@ public class SoundManager : Singleton<SoundManager>
 	/// BGMを停止象します。
 	/// </summary>
 	/// <param name="isFade">フェードアウト処理.</param>
-	public void PauseBgm(bool isFade)
+	public void PauseBgm(bool isFade = true)
 	{
 		if(_bgmEt != null){
             _bgmEt.Audio.Pause();

@@ -91,7 +91,7 @@ public class UIEquipDialogViewControl : UIDialogViewControl {
 		bool isEquip = 0 < myTargetDt.Id;
 		_name1Txt.text = string.Empty;
 		_name1Txt.text += myTargetDt.GetNameString( true, isEquip );
-		if ( myTargetDt.LevelType != LevelType.NONE ) {
+		if ( myTargetDt.LevelType != EquipLevelType.NONE ) {
 			_name1Txt.text += " "+myTargetDt.GetLvString(_name1Txt.fontSize, true, true);
 		}
 		if ( w1 != null ) {
@@ -100,7 +100,7 @@ public class UIEquipDialogViewControl : UIDialogViewControl {
 		_rare1Txt.text = myTargetDt.GetRareString( true );
 		_name2Txt.text = string.Empty;
 		_name2Txt.text += targetDt.GetNameString( true, false );
-		if ( targetDt.LevelType != LevelType.NONE ) {
+		if ( targetDt.LevelType != EquipLevelType.NONE ) {
 			_name2Txt.text += " "+targetDt.GetLvString(_name2Txt.fontSize, true, true);
 		}
 		if ( w2 != null ) {

@@ -61,7 +61,7 @@ public class ComposeScrollerCellControl : ScrollerCellControl
 		WeaponData useDt = dt.Target as WeaponData;
 		_nameTxt.text = useDt.GetNameString( true, dt.IsEquip );
 		
-		if( useDt.LevelType != BonusLevel.NONE )
+		if( useDt.LevelType != EquipLevelType.NONE )
 		{
 			_nameTxt.text += " " + useDt.GetLvString( _nameTxt.fontSize, true, true );
 		}
@@ -117,7 +117,7 @@ public class ComposeScrollerCellControl : ScrollerCellControl
 		
 		_nameTxt.text = useDt.GetNameString( true, dt.IsEquip );
 		
-		if( useDt.LevelType != BonusLevel.NONE )
+		if( useDt.LevelType != EquipLevelType.NONE )
 		{
 			_nameTxt.text += " " + useDt.GetLvString( _nameTxt.fontSize, true, true );
 		}

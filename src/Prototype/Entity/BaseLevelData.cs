@@ -90,7 +90,7 @@ public class BaseLevelData : InfoData
     /// <summary>
     /// レベル文字列取得
     /// </summary>
-    public string GetLvString(int baseSize, bool isRich, bool isLvMax = true)
+    public string GetLvString(int baseSize, bool isRich = true, bool isLvMax = true)
     {
         var formatEt = StringFormatEntity.Create();
         formatEt.Value.Size = baseSize;

@@ -6,7 +6,7 @@ using UnityEngine;
 public class BlockData : StatusData {
 
   protected int _stageId = 0;
-  protected int _type = (int)BlockType.NONE;
+  protected int _type = (int)GameStageBaseControl.BlockType.NONE;
   protected string _name = string.Empty;
   protected Vector2 _size = Vector2.zero;
   

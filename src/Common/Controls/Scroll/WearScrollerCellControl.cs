@@ -166,7 +166,7 @@ public class WearScrollerCellControl : EquipScrollerCellControl
 			return;
 		}
 		GameAccessControl gac = GameAccessControl.Instance;
-		UIControl uiCtl = gac.UICtl;
+		GameUIControl uiCtl = gac.UICtl;
 		IntValue lvVal = null;
 		bool isReleaseCompose = false;
 		if (_dt is OwnData<HeadWearData>) {
@@ -202,7 +202,7 @@ public class WearScrollerCellControl : EquipScrollerCellControl
 			return;
 		}
 		GameAccessControl gac = GameAccessControl.Instance;
-		UIControl uiCtl = gac.UICtl;
+		GameUIControl uiCtl = gac.UICtl;
 		uiCtl.ShowDetailDialog(_dt);
 	}
 

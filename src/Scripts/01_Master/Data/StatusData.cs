@@ -103,7 +103,7 @@ public class StatusData : LevelData<StatusData>
 	}
 	
 	
-	public virtual string GetStatusString( bool isRich )
+	public virtual string GetStatusString( bool isRich = true )
 	{
 		// 武器か
 		bool isWeapon = ( this is WeaponData ) ? true : false;

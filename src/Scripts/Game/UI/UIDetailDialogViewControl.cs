@@ -132,7 +132,7 @@ public class UIDetailDialogViewControl : UIDialogViewControl
 
         _nameTxt.text = dt.GetNameString(true, ownDt.IsEquip);
 
-        if (dt.LevelType != LevelType.None)
+        if (dt.LevelType != EquipLevelType.NONE)
         {
             StringFormatEntity formatEt = StringFormatEntity.Create();
             formatEt.Title.Size = Mathf.CeilToInt(9.8f);
@@ -155,7 +155,7 @@ public class UIDetailDialogViewControl : UIDialogViewControl
         _sellTxt.text = dataMn.GoldAmount.GetAmountString(dt.SellGold, true);
         _composeTxt.text = "合成";
 
-        if (dt.LevelType == LevelType.None)
+        if (dt.LevelType == EquipLevelType.NONE)
         {
             _composeTxt.text += "\n" + ClassEx.ColorSize("(合成不可)", Constants.CLR_ERR, 7);
         }
@@ -179,7 +179,7 @@ public class UIDetailDialogViewControl : UIDialogViewControl
         }
         else
         {
-            if (dt.LevelType != LevelType.None && !isMax)
+            if (dt.LevelType != EquipLevelType.NONE && !isMax)
             {
                 _composeBtn.Enable = 0 < ownDt.Parent.GetComposeList(ownDt.Idx).Count;
             }

@@ -138,7 +138,7 @@ public class UIHeaderControl : MonoBehaviour
         // 左側.
         RectTransform leftTf = this.LeftTxt.GetComponent<RectTransform>();
         float _leftLastX = _leftStatusCtl.RectTransform.anchoredPosition3D.x - 10f;
-        if (LeftStatusCtl.InfoType != GameConfig.STATUS_TYPE.NONE)
+        if (LeftStatusCtl.InfoType != InformationType.NONE)
         {
             _leftLastX += 22;
         }

@@ -518,17 +518,17 @@ public class NetworkManager : Singleton<NetworkManager>
                         isLeaderboard = true;
                     }
                     data.UpdateRank(ret.rank_1, ret.rank_total);
-                    isNotificaton = (data.Status != NetworkStatus.None) || isNotificaton;
+                    isNotificaton = (data.Status != LeaderboardStatus.STAY) || isNotificaton;
                 }
                 if (0 < ret.rank_2) {
                     LeaderboardData data = dataMgr.Leaderboard.Get(LeaderboardId.Distance);
                     data.UpdateRank(ret.rank_2, ret.rank_total);
-                    isNotificaton = (data.Status != NetworkStatus.None) || isNotificaton;
+                    isNotificaton = (data.Status != LeaderboardStatus.STAY) || isNotificaton;
                 }
                 if (0 < ret.rank_3) {
                     LeaderboardData data = dataMgr.Leaderboard.Get(LeaderboardId.Achievement);
                     data.UpdateRank(ret.rank_3, ret.rank_total);
-                    isNotificaton = (data.Status != NetworkStatus.None) || isNotificaton;
+                    isNotificaton = (data.Status != LeaderboardStatus.STAY) || isNotificaton;
                 }
                 dataMgr.Leaderboard.UpdateUpdateUtcDate();
 

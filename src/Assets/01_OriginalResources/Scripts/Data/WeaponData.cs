@@ -86,7 +86,7 @@ public class WeaponData : EquipData, IEquipData
 	}
 
 	// タイプ名
-	public string GetTypeString( bool isLong, bool isRich, string frmStr = "{0}" )
+	public string GetTypeString( bool isLong, bool isRich = true, string frmStr = "{0}" )
 	{
 		string _str = string.Empty;
 

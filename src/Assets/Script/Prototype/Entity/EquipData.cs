@@ -103,7 +103,7 @@ public class EquipData : StatusData
     /// <summary>
     /// インスタンス作成
     /// </summary>
-    public static T Create<T>(int id, int level, int lvMax = 0, StatusOpId[] opIdArr = null) where T : IEquipData
+    public static T Create<T>(int id, int level = 1, int lvMax = 0, StatusOpId[] opIdArr = null) where T : IEquipData
     {
         if (typeof(T) == typeof(WeaponData))
         {
@@ -237,7 +237,7 @@ public class EquipData : StatusData
     /// <summary>
     /// レア度文字列取得
     /// </summary>
-    public string GetRareString(bool isRich)
+    public string GetRareString(bool isRich = true)
     {
         var str = (2 <= Rare) ? $"★{Rare}" : string.Empty;
         if (isRich)

@@ -141,7 +141,7 @@ public class WeaponScrollerCellControl : EquipScrollerCellControl
 		}
 		OwnData<WeaponData> ownDt = _dt as OwnData<WeaponData>;
 		GameAccessControl gac = GameAccessControl.Instance;
-		UIControl uiCtl = gac.UICtl;
+		GameUIControl uiCtl = gac.UICtl;
 		uiCtl.OnLevelupWeapon(ownDt.Idx);
 
 		// 表示更新
@@ -158,7 +158,7 @@ public class WeaponScrollerCellControl : EquipScrollerCellControl
 		}
 		OwnData<WeaponData> ownDt = _dt as OwnData<WeaponData>;
 		GameAccessControl gac = GameAccessControl.Instance;
-		UIControl uiCtl = gac.UICtl;
+		GameUIControl uiCtl = gac.UICtl;
 		uiCtl.ShowDetailDialog(ownDt, (isYes) => {
 			ParentCtl.UpdateView();
 		});

@@ -104,7 +104,7 @@ public class GameEnemyControl : GameObjectControl
     {
         _resPartCtl.UpdateTexList(_enemyDt.Type);
 
-        _lifeCtl = GameLifeControl.Create(_enemyDt.Hp.Value, (_enemyDt.IsBoss == true) ? GameLifeControl.SizeType.BIG : GameLifeControl.SizeType.SMALL);
+        _lifeCtl = GameLifeControl.Create(_enemyDt.Hp.Value, (_enemyDt.IsBoss == true) ? GameLifeControl.SizeType.FULL : GameLifeControl.SizeType.HALF);
 
         _lifeCtl.transform.SetParent(transform);
         _lifeCtl.transform.localPosition = new Vector2(_enemyDt.Size.x * 0.5f, Mathf.Min(_enemyDt.Size.y + Utils.DotToUnit(4), Utils.DotToUnit(8 * 13)));

@@ -7,6 +7,7 @@ public class GameStageBaseControl
 {
     public enum EnemyType
     {
+        NONE = 0,
         TYPE1 = 1,
         TYPE2,
         TYPE3,
@@ -20,6 +21,7 @@ public class GameStageBaseControl
     }
     public enum BlockType
     {
+        NONE = 0,
         TYPE1 = 1,
         TYPE2,
         TYPE3,

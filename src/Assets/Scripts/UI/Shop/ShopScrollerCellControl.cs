@@ -1,7 +1,7 @@
 using DG.Tweening;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.Purchasing.IAPButton;
+using static UnityEngine.Purchasing.IAPButton;
 using UnityEngine.UI;
 
 /// <summary>

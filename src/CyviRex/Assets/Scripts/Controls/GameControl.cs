@@ -968,7 +968,7 @@ public class GameControl : MonoBehaviour {
 					}
 					if(isCreateTreasure){
 						DOVirtual.DelayedCall(0.2f, delegate () {
-							_stage.DropTreasure(feetY: 102f);
+							_stage.DropTreasure(posX: 102f);
 						}, true);
 					}
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using Data;
 
 public class OwnControlData<T> : ControlData<OwnData<T>>, ISave where T : IEquipData
 {
@@ -430,7 +429,7 @@ public class OwnControlData<T> : ControlData<OwnData<T>>, ISave where T : IEquip
 
     protected string GetFileId()
     {
-        return Data.Data.GetDataFileWithParam(GetFileName(), "SAVE_FILE_PASSWORD");
+        return Data.GetDataFileWithParam(GetFileName(), "SAVE_FILE_PASSWORD");
     }
     public virtual void Load()
     {
@@ -486,7 +485,7 @@ public class OwnControlData<T> : ControlData<OwnData<T>>, ISave where T : IEquip
     }
 
 
-    protected void OnUpdateData(Data.Data dt)
+    protected void OnUpdateData(Data dt)
     {
         UpdateInfo();
         OnUpdate(this);

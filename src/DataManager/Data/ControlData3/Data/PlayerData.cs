@@ -1,9 +1,8 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using Data;
 
-public class PlayerData : Data.Data,ISave
+public class PlayerData : Data,ISave
 {
 
     protected const string KEY_LAST_HP = "LastHp";
@@ -300,7 +299,7 @@ public class PlayerData : Data.Data,ISave
 
     protected string GetFileId()
     {
-        return Data.Data.GetDataFileWithParam(GetFileName(), "SAVE_FILE_PASSWORD");
+        return Data.GetDataFileWithParam(GetFileName(), "SAVE_FILE_PASSWORD");
     }
 
     public void UpdateLoadedData()

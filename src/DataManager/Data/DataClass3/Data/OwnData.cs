@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using Data;
 
 public class OwnData<T>  : InfoData, IRelationSave where T:IEquipData
 {
@@ -68,7 +67,7 @@ public class OwnData<T>  : InfoData, IRelationSave where T:IEquipData
         }
     }
 
-    public override Action<Data.Data> OnUpdate
+    public override Action<Data> OnUpdate
     {
         get { return Target.OnUpdate; }
         set { Target.OnUpdate = value; }

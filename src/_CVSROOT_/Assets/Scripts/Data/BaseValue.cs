@@ -187,7 +187,7 @@ public abstract class BaseValue<T> where T : struct, IEquatable<T>, IComparable<
   /// <param name="isRich"></param>
   /// <param name="isTitle"></param>
   /// <returns></returns>
-  public virtual string GetValueString(bool isRich, bool isTitle = false) {
+  public virtual string GetValueString(bool isRich = true, bool isTitle = false) {
     string str = isTitle ? GetTitleString(isRich) + ClassEx.Size(" ", 2)  : string.Empty;
 
     // パラメータの表示を作る

@@ -65,7 +65,7 @@ public class DoubleValue : BaseValue<double> {
     get { return Value != 0 || Percent != 0; }
   }
 
-  public static DoubleValue Create(double value, string title = "") {
+  public static DoubleValue Create(double value = 0, string title = "") {
     return new DoubleValue() { Value = value, Title = title };
   }
 

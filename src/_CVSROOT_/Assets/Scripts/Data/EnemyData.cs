@@ -6,7 +6,7 @@ using UnityEngine;
 public class EnemyData : StatusData {
 
   protected int _stageId = 0;
-  protected int _type = (int)EnemyType.NONE;
+  protected int _type = (int)GameStageBaseControl.EnemyType.NONE;
   protected bool _isBoss = false;
   protected bool _isCounterAttack = false;
   protected int _continuousAttack = 0;
@@ -72,9 +72,9 @@ public class EnemyData : StatusData {
     double exp,
     Vector2 size,
     bool isBoss,
-    bool isCounterAttack,
-    int continuousAttack,
-    bool isFirstAttack) {
+    bool isCounterAttack = false,
+    int continuousAttack = 0,
+    bool isFirstAttack = false) {
 
     _name = name;
     _stageId = stageId;

@@ -473,7 +473,7 @@ public class GameUIControl : BaseUIControl
     /// <summary>
     /// お知らせ表示
     /// </summary>
-    public void ShowNotification(NotificationType type, Data dt)
+    public void ShowNotification(NotificationType type, Data dt = null)
     {
         _ntfGrpCtl.Add(type, dt);
     }

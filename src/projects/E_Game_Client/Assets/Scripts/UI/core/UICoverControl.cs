@@ -30,7 +30,7 @@ public class UICoverControl : MonoBehaviour
 		
 		this.Hide(false);
 	}
-	public void Show(bool isAnim)
+	public void Show(bool isAnim = true)
 	{
 		this.Type = UICoverType.INDICATOR;
 		_isTapEnable = false;
@@ -88,7 +88,7 @@ public class UICoverControl : MonoBehaviour
 			_isTapEnable = true;
 		}, true);
 	}
-	public void Hide(bool isAnim)
+	public void Hide(bool isAnim = true)
 	{
 		if (_tw != null)
 		{

@@ -110,7 +110,7 @@ public class UIFadeControl : MonoBehaviour
 		_status = FadeStatus.IN;
 	}
 
-	public virtual void Hide(bool isAnim, System.Action onComplete = null)
+	public virtual void Hide(bool isAnim = true, System.Action onComplete = null)
 	{
 		var tf = this.GetComponent<RectTransform>();
 		Vector2 endVec = _posOut;
