@@ -1,0 +1,8 @@
+/// <summary>
+/// 宝箱の種類
+/// </summary>
+public enum TreasureType
+{
+    STD,
+    ACC,
+}

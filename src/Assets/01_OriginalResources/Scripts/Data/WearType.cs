@@ -1,0 +1,9 @@
+/// <summary>
+/// 防具の部位
+/// </summary>
+public enum WearType
+{
+    HEAD,
+    BODY,
+    ACC,
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// チャージ状態
+/// </summary>
+public enum ChargeState
+{
+    NONE = 0,
+    CHARGING,
+    CHARGED,
+}

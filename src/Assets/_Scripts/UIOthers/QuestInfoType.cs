@@ -1,0 +1,9 @@
+/// <summary>
+/// クエスト情報の種類
+/// </summary>
+public enum QuestInfoType
+{
+    NONE = 0,
+    MAIN,
+    SUB,
+}

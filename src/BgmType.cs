@@ -1,0 +1,10 @@
+/// <summary>
+/// BGMの種類
+/// </summary>
+public enum BgmType
+{
+    Game,
+    Mode,
+    Scenario,
+    Treasure,
+}

@@ -1,0 +1,10 @@
+/// <summary>
+/// 装備リストの種類
+/// </summary>
+public enum EquipScrollerType
+{
+    WEAPON,
+    HEAD,
+    BODY,
+    ACC,
+}

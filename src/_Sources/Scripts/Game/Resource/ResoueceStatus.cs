@@ -1,0 +1,9 @@
+/// <summary>
+/// リソースの読み込み状態
+/// </summary>
+public enum ResoueceStatus
+{
+    INIT = 0,
+    LOADING,
+    LOADED,
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// フェード状態
+/// </summary>
+public enum FadeStatus
+{
+    IN,
+    OUT,
+}
