@@ -5,13 +5,6 @@ using System;
 
 namespace GoogleMobileAds.Api
 {
-    public static class MobileAds
-    {
-        public static void Initialize(string appId)
-        {
-        }
-    }
-
     public class AdRequest
     {
         public class Builder
@@ -25,9 +18,6 @@ namespace GoogleMobileAds.Api
 
     public class Reward : EventArgs
     {
-        public string Type { get; set; }
-
-        public double Amount { get; set; }
     }
 
     public class InterstitialAd

@@ -55,11 +55,6 @@ namespace UnityEngine.Purchasing
         public string receipt { get; internal set; }
 
         public bool availableToPurchase { get; internal set; }
-
-        public override string ToString()
-        {
-            return definition.id;
-        }
     }
 
     public interface IStoreExtension

@@ -1,4 +1,4 @@
-// Stand-in for Unity IAP's receipt validation (UnityEngine.Purchasing.Security) and its generated tangle data: plain; accepts only receipts the stand-in store issued.
+// Stand-in for Unity IAP's receipt validation (UnityEngine.Purchasing.Security): plain; accepts only receipts the stand-in store issued.
 using System;
 
 namespace UnityEngine.Purchasing.Security
@@ -46,22 +46,6 @@ namespace UnityEngine.Purchasing.Security
                 throw new IAPSecurityException();
             }
             return new[] { receipt };
-        }
-    }
-
-    public class GooglePlayTangle
-    {
-        public static byte[] Data()
-        {
-            return new byte[0];
-        }
-    }
-
-    public class AppleTangle
-    {
-        public static byte[] Data()
-        {
-            return new byte[0];
         }
     }
 }
