@@ -53,6 +53,8 @@ namespace GameServer
 
         public string Identifier = "jp.fenmerio.tapHammers";
         public bool CheckHash = true;
+        /// <summary>How far the server's clock is set from this machine's (for trying the game's clock check).</summary>
+        public TimeSpan ClockOffset;
         public TextWriter Log = Console.Out;
         public string Url { get; private set; }
         public int Port { get; private set; }
@@ -277,7 +279,7 @@ namespace GameServer
             if (path == "/utils/utcdate.txt" && get)
             {
                 type = "text/plain; charset=utf-8";
-                DateTime n = DateTime.UtcNow;
+                DateTime n = DateTime.UtcNow + ClockOffset;
                 return string.Format(CultureInfo.InvariantCulture, "{0},{1},{2},{3},{4},{5}", n.Year, n.Month, n.Day, n.Hour, n.Minute, n.Second);
             }
             if (path.StartsWith("/admin/", StringComparison.Ordinal))
@@ -375,9 +377,12 @@ namespace GameServer
                 }
                 n = SetStatus(user, status);
             }
-            else if (path == "/admin/name")
+            else if (path == "/admin/clock")
             {
-                n = SetName(user, Get(args, "name"));
+                double hours;
+                double.TryParse(Get(args, "hours") ?? "0", NumberStyles.Float, CultureInfo.InvariantCulture, out hours);
+                ClockOffset = TimeSpan.FromHours(hours);
+                return "{\"hours\":" + hours.ToString(CultureInfo.InvariantCulture) + "}";
             }
             else
             {

@@ -557,7 +557,8 @@ namespace UnityEngine
                 {
                     foreach (FieldInfo f in t.GetFields(AnyInstance))
                     {
-                        if (!f.IsInitOnly && (f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && !f.IsDefined(typeof(NonSerializedAttribute), false))
+                        if (!f.IsInitOnly && (f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && !f.IsDefined(typeof(NonSerializedAttribute), false)
+                            && !f.IsDefined(typeof(HideInInspector), false))
                         {
                             FillField(c, f, depth);
                         }
@@ -628,7 +629,7 @@ namespace UnityEngine
         private static object FillNew(Component owner, Type ft, string name, int depth)
         {
             bool isComp = ft != typeof(GameObject) && !typeof(Transform).IsAssignableFrom(ft);
-            if (depth >= MaxFillDepth || (isComp && (ft.IsAbstract || ft.IsInterface || OnPath(owner.transform, ft))))
+            if (depth >= MaxFillDepth || (isComp && (ft.IsAbstract || ft.IsInterface || (!IsEngineType(ft) && OnPath(owner.transform, ft)))))
             {
                 return null;
             }

@@ -13,7 +13,7 @@ public class GameStage0Control : GameStageBaseControl
         int idx = 0;
         switch (GetStageId())
         {
-        case 0: // チュートリアル
+        case 1: // チュートリアル
             CreatePattern(GetTileToPos((idx++) * 10, 0, startPos), 1);
             CreatePattern(GetTileToPos((idx++) * 10, 0, startPos), 2);
             for (int i = 0; i < 4; ++i)
