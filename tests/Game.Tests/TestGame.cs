@@ -31,6 +31,15 @@ public static class TestGame
         SetStatic(typeof(OSManager), "_instance", null);
     }
 
+    /// <summary>A new start of the program through the host's own builders, at the launch scene or a named one.</summary>
+    public static Commands Start(string dataPath, string scene = null)
+    {
+        Restart(dataPath);
+        HostApp.Setup(dataPath);
+        HostApp.Start(scene);
+        return HostApp.Commands;
+    }
+
     public static void Frames(float seconds, float dt = 0.1f)
     {
         for (float t = 0; t < seconds; t += dt)
