@@ -15,6 +15,7 @@ public static class TestGame
     {
         string dir = Path.Combine(Path.GetTempPath(), "taphammers-test-" + Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(dir);
+        AppDomain.CurrentDomain.ProcessExit += (s, e) => Directory.Delete(dir, true);
         return dir;
     }
 

@@ -24,7 +24,7 @@ public class GameAttackPieceControl : MonoBehaviour
 
     #region System
 
-    protected void OnDestroy()
+    protected virtual void OnDestroy()
     {
         if (_tw != null)
         {
