@@ -31,7 +31,9 @@ public static partial class Scenes
         var treasure = Add<GameTreasureStageControl>("TreasureStage", r);
         var tStage = Node("Stage", treasure.transform).transform;
         Set(treasure, "_stageTf", tStage);
-        Set(treasure, "_playerCtl", Player("Player", tStage, PlayerPriority.SUB));
+        var tPlayer = Player("Player", tStage, PlayerPriority.SUB);
+        Set(tPlayer, "_containerTf", tPlayer.transform); // the treasure stage follows and aims from the hero's own position (gametreasurestage.cs:49,138)
+        Set(treasure, "_playerCtl", tPlayer);
         var reborn = Add<GameRebornStageControl>("RebornStage", r);
         var rStage = Node("Stage", reborn.transform).transform;
         var rBox = Node("PlayerContainer", rStage).transform;

@@ -237,13 +237,6 @@ public static partial class Scenes
                 }
             }
         }
-        foreach (var c in Of<GameShadowPlayerControl>(root))
-        {
-            Part(c, "_weaponResCtl", Res.PLAYER_WEAPON, 1);
-            Part(c, "_headResCtl", Res.PLAYER_HEAD, (int)GameResourceControl.PlayerTexId.KEEP);
-            Part(c, "_bodyResCtl", Res.PLAYER_BODY, (int)GameResourceControl.PlayerTexId.KEEP);
-            Part(c, "_bodyfgResCtl", Res.PLAYER_BODYFG, (int)GameResourceControl.PlayerTexId.KEEP);
-        }
         foreach (var c in Of<GameBgControl>(root).Where(x => x.GetComponentInChildren<GameResourcePartControl>(true) == null))
         {
             for (int i = 1; i <= 4; i++)
@@ -291,6 +284,15 @@ public static partial class Scenes
         Set(hammer, "_effResPartCtl", eff);
         Set(p, "_weaponResPartCtl", wpart);
         p._weaponCtl = hammer;
+        // The shadow (special 3) copies the hero's own parts.
+        var shadow = Add<GameShadowPlayerControl>("Shadow", p.transform);
+        shadow.gameObject.SetActive(false);
+        Set(p, "_shadowCtl", shadow);
+        foreach (var (f, src) in new[] { ("_weaponResCtl", "_weaponResPartCtl"), ("_headResCtl", "_headResPartCtl"),
+            ("_bodyResCtl", "_bodyResPartCtl"), ("_bodyfgResCtl", "_bodyfgResPartCtl") })
+        {
+            Set(shadow, f, Get<GameResourcePartControl>(p, src));
+        }
         return p;
     }
 }

@@ -6,6 +6,6 @@ public enum InformationType
     NONE = 0,
     NEW,
     UPDATE,
-    HOWTO,
-    ERROR,
+    ERROR = 4,
+    HOWTO = NEW, // shown as the NEW badge (TabStatusControl has images for NEW/UPDATE/ERROR only)
 }

@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// The GameScene's registry: one access point to its controls and containers.
-/// Instance is null outside GameScene.
+/// Instance == null outside GameScene.
 /// </summary>
 [DefaultExecutionOrder(-100)]
 public class GameAccessControl : MonoBehaviour
@@ -88,17 +88,11 @@ public class GameAccessControl : MonoBehaviour
 
     #region System
 
+    // Not cleared on destroy: the scene's other OnDestroy handlers still reach the controls through it while the
+    // scene ends, and a destroyed Instance compares == null afterwards.
     protected void Awake()
     {
         Instance = this;
-    }
-
-    protected void OnDestroy()
-    {
-        if (Instance == this)
-        {
-            Instance = null;
-        }
     }
 
     #endregion
