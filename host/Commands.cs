@@ -1,5 +1,6 @@
 // The command interpreter. One command per line; each is echoed as "> line"; blank lines and "#..." are skipped.
-//   wait S                      run frames for S seconds (1/30 s frames; real-time pace unless fast)
+//   wait S                      run frames for S seconds (1/30 s frames; real-time pace unless fast); while paused
+//                               no frames run: the time passes on the wall clock only (not at all when fast)
 //   call Type[.i].Method [args] invoke a public method on the i-th (0-based) live, active component whose class is
 //                               Type (else a subclass of Type); args converted to the parameter types (int, float,
 //                               bool, string, enum ...); a non-void result is printed; then 1 frame
@@ -31,6 +32,7 @@ public class Commands
     private readonly bool _fast;
     private readonly Stopwatch _clock = Stopwatch.StartNew();
     private double _gameTime;
+    private bool _paused;
 
     public bool Quit { get; private set; }
 
@@ -72,7 +74,7 @@ public class Commands
     {
         switch (cmd)
         {
-            case "wait": Frames(Seconds(args)); break;
+            case "wait": Wait(Seconds(args)); break;
             case "call": Call(args); Frames(1); break;
             case "press": Press(Find(args[0], out _)); Frames(1); break;
             case "touch":
@@ -83,8 +85,8 @@ public class Commands
                 Frames(1);
                 break;
             case "show": Show(line.Length > 5 ? line.Substring(5) : null); break;
-            case "pause": Engine.SendApplicationPause(true); Frames(1); break;
-            case "resume": Engine.SendApplicationPause(false); Frames(1); break;
+            case "pause": Engine.SendApplicationPause(true); Frames(1); _paused = true; break;
+            case "resume": _paused = false; Engine.SendApplicationPause(false); Frames(1); break;
             case "quit": Quit = true; break;
             default: Console.WriteLine("unknown command: " + cmd); break;
         }
@@ -94,6 +96,20 @@ public class Commands
     {
         float s = float.Parse(args[0], CultureInfo.InvariantCulture);
         return Math.Max(1, (int)Math.Round(s / FrameTime));
+    }
+
+    // An app in the background runs no frames: its time passes on the wall clock only (not at all when fast).
+    private void Wait(int n)
+    {
+        if (!_paused)
+        {
+            Frames(n);
+        }
+        else if (!_fast)
+        {
+            Thread.Sleep(TimeSpan.FromSeconds(n * FrameTime));
+            _gameTime = _clock.Elapsed.TotalSeconds;
+        }
     }
 
     // Runs n frames; paced to the wall clock unless fast.

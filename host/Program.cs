@@ -27,11 +27,13 @@ public static class HostApp
         Commands = new Commands(fast);
     }
 
-    // Loads the first scene and runs one frame so that it is built and started.
+    // Loads the first scene, runs one frame so that it is built and started, and tells it the app is in the
+    // foreground (Unity sends OnApplicationPause(false) once after start-up).
     public static void Start(string scene = null)
     {
         Engine.LoadScene(scene ?? FirstScene);
         Commands.Frames(1);
+        Engine.SendApplicationPause(false);
     }
 
     public static int Main(string[] args)

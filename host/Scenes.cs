@@ -156,12 +156,14 @@ public static partial class Scenes
     }
 
     // References a scene leaves null (code finds or makes them): the BtnCtl of a view that is no tab, a part's
-    // _resourceCtl, the hero's runtime area.
+    // _resourceCtl, the hero's runtime area; the death dialog has no sliding frame (it closes at once, so its
+    // Update does not redo the revived HP).
     private static readonly (Type, string)[] Unset =
     {
         (typeof(UIViewControl), "BtnCtl"),
         (typeof(GameResourcePartControl), "_resourceCtl"),
         (typeof(GamePlayerControl), "_areaCtl"),
+        (typeof(UIDeathDialogViewControl), "_frameCtl"),
     };
 
     // The values a scene (or prefab) holds that code needs; by component type, so any scene/prefab gets them.

@@ -215,6 +215,7 @@ public class PlayTests : IDisposable
         Assert.Equal(7, dm.GemAmount.Amount);
         Assert.False(dm.DieTime.Enable);
         cmds.Run("wait 3");
+        Assert.Equal(dm.Player.Status.Hp.Value, dm.Player.LastHp);
         Assert.Equal(GameState.PLAY, Access.GameCtl.State);
         Assert.True(Access.PlayerCtl.IsLive);
     }
