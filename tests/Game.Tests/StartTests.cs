@@ -1,12 +1,9 @@
 using System;
-using System.Diagnostics;
 using System.Linq;
-using System.Threading;
-using GameServer;
 using UnityEngine;
 using Xunit;
 
-// Issue 8 (J0-J3, J43) and issue 6 in play: the start through the host's scenes; the fade view's priority rule.
+// Issue 8 (J0-J3; J43 is in ServerSceneTests) and issue 6 in play: the start through the host's scenes; the fade view's priority rule.
 public class StartTests
 {
     private static GameData Game { get { return DataManager.Instance.Game; } }
@@ -83,35 +80,6 @@ public class StartTests
         Assert.Equal(GameState.RESULT, ac.GameCtl.State);
         cmds.Run("wait 1");
         Assert.True(FadeTopY() < 720f);
-    }
-
-    [Fact]
-    public void NetworkTestScreenShowsTheAccount()
-    {
-        var server = new Server { Log = null };
-        string oldUrl = Engine.GameServerUrl;
-        try
-        {
-            Engine.GameServerUrl = server.Start();
-            var cmds = TestGame.Start(TestGame.NewDataPath(), "NetworkTestScene");
-            Stopwatch sw = Stopwatch.StartNew();
-            string shown = "";
-            while (!shown.Contains("ACTIVE") && sw.ElapsedMilliseconds < 10000)
-            {
-                cmds.Run("wait 0.1");
-                Thread.Sleep(5);
-                shown = cmds.Run("show");
-            }
-            string account = DataManager.Instance.Network.Account;
-            Assert.NotNull(server.GetUser(account));
-            Assert.Contains("_accountTxt: " + account, shown);
-            Assert.Contains(account + " ()", shown);
-        }
-        finally
-        {
-            server.Stop();
-            Engine.GameServerUrl = oldUrl;
-        }
     }
 
     [Fact]
