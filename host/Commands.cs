@@ -8,7 +8,7 @@
 //                               EventTrigger PointerDown/PointerUp/PointerClick entries, then Button.onClick; 1 frame
 //   touch S                     GameUIControl.OnTouchDown, frames for S seconds, OnTouchUp, 1 frame
 //   show [text]                 print the live active Text components (path: text), non-empty, optionally only
-//                               those containing text
+//                               those whose line contains text
 //   pause / resume              OnApplicationPause(true/false) on every live behaviour; 1 frame
 //   quit                        stop
 // Run returns everything printed meanwhile (the game's log included) and also writes it to the console.
@@ -253,9 +253,10 @@ public class Commands
         foreach (var t in Scenes.Live().OfType<Text>())
         {
             var s = t.text;
-            if (!string.IsNullOrEmpty(s) && (filter == null || s.Contains(filter)) && Visible(t.transform))
+            var line = Path(t.transform) + ": " + s.TrimEnd().Replace("\n", "\n    ");
+            if (!string.IsNullOrEmpty(s) && (filter == null || line.Contains(filter)) && Visible(t.transform))
             {
-                Console.WriteLine(Path(t.transform) + ": " + s.TrimEnd().Replace("\n", "\n    "));
+                Console.WriteLine(line);
             }
         }
     }
