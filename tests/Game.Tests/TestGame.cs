@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 using UnityEngine;
 
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
@@ -11,6 +12,13 @@ using UnityEngine;
 /// </summary>
 public static class TestGame
 {
+    /// <summary>No test reaches past this machine: without a server of its own, the game's requests go to a closed loopback port.</summary>
+    [ModuleInitializer]
+    internal static void Init()
+    {
+        Engine.GameServerUrl = Engine.GameServerUrl ?? "http://127.0.0.1:1";
+    }
+
     public static string NewDataPath()
     {
         string dir = Path.Combine(Path.GetTempPath(), "taphammers-test-" + Guid.NewGuid().ToString("N"));
