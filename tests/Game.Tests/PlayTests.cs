@@ -221,6 +221,25 @@ public class PlayTests : IDisposable
     }
 
     [Fact]
+    public void J11_RevivalSpecialEquippedBringsTheHeroBackAtDeath()
+    {
+        Commands cmds = StartAt(3, dm =>
+        {
+            Strong(dm);
+            var own = dm.OwnSpecial;
+            int idx = own.List.FindIndex(x => x.Target.Id == (int)SpecialId.REVIVAL);
+            own.List[idx].Target.Level.Value = 1;
+            Assert.True(own.ToggleEquip(idx));
+            dm.Player.LastHp = 1;
+        });
+        Assert.True(Tap(cmds, () => DataManager.Instance.OwnSpecial.GetById((int)SpecialId.REVIVAL).Status == SpecialStatus.RUN, 200, 1f));
+        cmds.Run("wait 5");
+        Assert.True(Access.PlayerCtl.IsLive);
+        Assert.False(DataManager.Instance.DieTime.Enable);
+        Assert.Equal(GameState.PLAY, Access.GameCtl.State);
+    }
+
+    [Fact]
     public void DeathTimer_PriceFallsHpRegrowsStartGivesPartHpTimeoutCloses()
     {
         Commands cmds = Die(2);
