@@ -54,7 +54,8 @@ public class Commands
         try
         {
             Console.WriteLine("> " + line);
-            Execute(line.Split(new[] { ' ' }, 2)[0], line.Split(' ').Skip(1).ToArray(), line);
+            var words = line.Split(' ');
+            Execute(words[0], words.Skip(1).ToArray(), line);
         }
         catch (Exception e)
         {

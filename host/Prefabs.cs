@@ -23,10 +23,10 @@ public static class Prefabs
         {
             Wave(go);
             var wave = Scenes.Add<GameResourcePartControl>("Wave", go.transform);
-            Part(wave.gameObject, Res.PLAYER_WEAPON, (int)GameResourceControl.WeaponTexId.WAVE);
+            Scenes.Part(wave, Res.PLAYER_WEAPON, (int)GameResourceControl.WeaponTexId.WAVE);
             Scenes.Set(go.GetComponent<GamePlayerThrowWaveControl>(), "_waveTf", wave.transform);
             var weapon = Scenes.Add<GameResourcePartControl>("Weapon", go.transform);
-            Part(weapon.gameObject, Res.PLAYER_WEAPON, (int)GameResourceControl.WeaponTexId.WEAPON);
+            Scenes.Part(weapon, Res.PLAYER_WEAPON, (int)GameResourceControl.WeaponTexId.WEAPON);
             Scenes.Set(go.GetComponent<GamePlayerThrowWaveControl>(), "_weaponResCtl", weapon);
             Scenes.Set(go.GetComponent<GamePlayerThrowWaveControl>(), "_weaponTf", weapon.transform);
         });
@@ -77,9 +77,7 @@ public static class Prefabs
     // The object's own resource part (added if missing).
     private static void Part(GameObject go, Res type, int texId)
     {
-        var p = go.GetComponent<GameResourcePartControl>() ?? go.AddComponent<GameResourcePartControl>();
-        Scenes.Set(p, "_type", type);
-        Scenes.Set(p, "_texId", texId);
+        Scenes.Part(go.GetComponent<GameResourcePartControl>() ?? go.AddComponent<GameResourcePartControl>(), type, texId);
     }
 
     private static void Wave(GameObject go)
@@ -90,7 +88,7 @@ public static class Prefabs
     private static void Treasure(GameObject go)
     {
         var box = Scenes.Add<GameResourcePartControl>("Box", go.transform);
-        Part(box.gameObject, Res.TREASURE, 1);
+        Scenes.Part(box, Res.TREASURE, 1);
         Scenes.Set(go.GetComponent<GameTreasureControl>(), "_boxResPartCtl", box);
     }
 }

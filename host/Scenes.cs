@@ -139,7 +139,7 @@ public static partial class Scenes
         return s.EndsWith("tf") ? s.Substring(0, s.Length - 2) : s;
     }
 
-    private static void Part(GameResourcePartControl p, Res type, int texId)
+    public static void Part(GameResourcePartControl p, Res type, int texId)
     {
         Set(p, "_type", type);
         Set(p, "_texId", texId);
@@ -224,8 +224,10 @@ public static partial class Scenes
             foreach (var f in new[] { "_topViewImg", "_bottomViewImg" })
             {
                 var img = Get<Image>(c, f);
-                var tex = new Texture2D(4, 4);
-                img.sprite = img.sprite ?? Sprite.Create(tex, new Rect(0, 0, 4, 4), new Vector2(0.5f, 0.5f), 100f);
+                if (img.sprite == null)
+                {
+                    img.sprite = Sprite.Create(new Texture2D(4, 4), new Rect(0, 0, 4, 4), new Vector2(0.5f, 0.5f), 100f);
+                }
             }
         }
         foreach (var c in Of<UIHeaderControl>(root))

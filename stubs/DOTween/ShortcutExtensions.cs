@@ -48,9 +48,9 @@ namespace DG.Tweening
                 Lerp, (a, b, rel) => rel ? Add(a, b) : b);
         }
 
-        private static Tweener V2(object target, Func<Vector2> get, Action<Vector2> set, Vector2 end, float duration, bool snapping = false)
+        private static Tweener V2(object target, Func<Vector2> get, Action<Vector2> set, Vector2 end, float duration)
         {
-            return Tweener.Make<Vector2>(target, get, v => set(new Vector2(Snap(v.x, snapping), Snap(v.y, snapping))), end, duration,
+            return Tweener.Make<Vector2>(target, get, set, end, duration,
                 (a, b, e) => new Vector2(a.x + (b.x - a.x) * e, a.y + (b.y - a.y) * e),
                 (a, b, rel) => rel ? new Vector2(a.x + b.x, a.y + b.y) : b);
         }
@@ -120,14 +120,14 @@ namespace DG.Tweening
         }
 
         // One Sequence holding a world-position tween: straight line to the end plus numJumps arcs of jumpPower height.
-        public static Sequence DOJump(this Transform target, Vector3 endValue, float jumpPower, int numJumps, float duration, bool snapping = false)
+        public static Sequence DOJump(this Transform target, Vector3 endValue, float jumpPower, int numJumps, float duration)
         {
             if (numJumps < 1)
             {
                 numJumps = 1;
             }
             Tweener t = Tweener.Make<Vector3>(target, () => target.position,
-                v => target.position = new Vector3(Snap(v.x, snapping), Snap(v.y, snapping), Snap(v.z, snapping)), endValue, duration,
+                v => target.position = v, endValue, duration,
                 (a, b, e) =>
                 {
                     float k = e * numJumps * 2f;
@@ -143,24 +143,24 @@ namespace DG.Tweening
             return s;
         }
 
-        public static Tweener DOAnchorPos(this RectTransform target, Vector2 endValue, float duration, bool snapping = false)
+        public static Tweener DOAnchorPos(this RectTransform target, Vector2 endValue, float duration)
         {
-            return V2(target, () => target.anchoredPosition, v => target.anchoredPosition = v, endValue, duration, snapping);
+            return V2(target, () => target.anchoredPosition, v => target.anchoredPosition = v, endValue, duration);
         }
 
-        public static Tweener DOAnchorPosX(this RectTransform target, float endValue, float duration, bool snapping = false)
+        public static Tweener DOAnchorPosX(this RectTransform target, float endValue, float duration)
         {
-            return F(target, () => target.anchoredPosition.x, v => { Vector2 p = target.anchoredPosition; p.x = v; target.anchoredPosition = p; }, endValue, duration, snapping);
+            return F(target, () => target.anchoredPosition.x, v => { Vector2 p = target.anchoredPosition; p.x = v; target.anchoredPosition = p; }, endValue, duration);
         }
 
-        public static Tweener DOAnchorPosY(this RectTransform target, float endValue, float duration, bool snapping = false)
+        public static Tweener DOAnchorPosY(this RectTransform target, float endValue, float duration)
         {
-            return F(target, () => target.anchoredPosition.y, v => { Vector2 p = target.anchoredPosition; p.y = v; target.anchoredPosition = p; }, endValue, duration, snapping);
+            return F(target, () => target.anchoredPosition.y, v => { Vector2 p = target.anchoredPosition; p.y = v; target.anchoredPosition = p; }, endValue, duration);
         }
 
-        public static Tweener DOSizeDelta(this RectTransform target, Vector2 endValue, float duration, bool snapping = false)
+        public static Tweener DOSizeDelta(this RectTransform target, Vector2 endValue, float duration)
         {
-            return V2(target, () => target.sizeDelta, v => target.sizeDelta = v, endValue, duration, snapping);
+            return V2(target, () => target.sizeDelta, v => target.sizeDelta = v, endValue, duration);
         }
 
         public static Tweener DOFade(this CanvasGroup target, float endValue, float duration)

@@ -530,7 +530,7 @@ namespace DG.Tweening
             }
         }
 
-        public static int KillAll(bool complete = false)
+        public static void KillAll()
         {
             Tween[] list;
             lock (_tweens)
@@ -538,16 +538,13 @@ namespace DG.Tweening
                 list = _tweens.ToArray();
                 _tweens.Clear();
             }
-            int n = 0;
             foreach (Tween t in list)
             {
                 if (t._active && !t._sequenced)
                 {
-                    t.DoKill(complete);
-                    n++;
+                    t.DoKill(false);
                 }
             }
-            return n;
         }
 
         internal static int Kill(object target, bool complete)

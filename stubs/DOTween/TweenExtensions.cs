@@ -95,13 +95,13 @@ namespace DG.Tweening
             return t;
         }
 
-        public static void Goto(this Tween t, float to, bool andPlay = false)
+        public static void Goto(this Tween t, float to)
         {
             if (t == null || !t._active || t._sequenced)
             {
                 return;
             }
-            t._playing = andPlay;
+            t._playing = false;
             t.Seek(to < 0f ? 0f : to, false);
         }
 
@@ -115,13 +115,13 @@ namespace DG.Tweening
             return t != null && t._active && t._complete;
         }
 
-        public static float Elapsed(this Tween t, bool includeLoops = true)
+        public static float Elapsed(this Tween t)
         {
             if (t == null || !t._active)
             {
                 return 0f;
             }
-            return includeLoops ? t.FullPosition : t._position;
+            return t.FullPosition;
         }
     }
 }

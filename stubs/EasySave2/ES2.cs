@@ -190,10 +190,6 @@ internal static class ES2File
 
     private static string Code(Type t)
     {
-        if (t.IsEnum)
-        {
-            t = Enum.GetUnderlyingType(t);
-        }
         if (t == typeof(bool)) return "b";
         if (t == typeof(int)) return "i";
         if (t == typeof(long)) return "l";
@@ -232,7 +228,7 @@ internal static class ES2File
             case "s": return s == "-" ? null : Encoding.UTF8.GetString(Convert.FromBase64String(s));
             case "t":
                 string[] p = s.Split(':');
-                return new DateTime(long.Parse(p[0], Inv), p.Length > 1 ? (DateTimeKind)int.Parse(p[1], Inv) : DateTimeKind.Unspecified);
+                return new DateTime(long.Parse(p[0], Inv), (DateTimeKind)int.Parse(p[1], Inv));
             default: throw new FormatException("ES2 stand-in: unknown type code " + code);
         }
     }
@@ -241,10 +237,6 @@ internal static class ES2File
     {
         if (code.StartsWith("L"))
         {
-            if (!type.IsGenericType || type.GetGenericTypeDefinition() != typeof(List<>))
-            {
-                throw new InvalidCastException("ES2 stand-in: a list is stored, " + type + " was asked");
-            }
             Type elem = type.GetGenericArguments()[0];
             var list = (IList)Activator.CreateInstance(type);
             if (s.Length > 0)
@@ -264,10 +256,6 @@ internal static class ES2File
         if (v == null || type.IsInstanceOfType(v))
         {
             return v;
-        }
-        if (type.IsEnum)
-        {
-            return Enum.ToObject(type, Convert.ToInt64(v, Inv));
         }
         return Convert.ChangeType(v, type, Inv);
     }

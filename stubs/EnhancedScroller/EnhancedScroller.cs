@@ -8,8 +8,6 @@ namespace EnhancedUI.EnhancedScroller
     {
         int GetNumberOfCells(EnhancedScroller scroller);
 
-        float GetCellViewSize(EnhancedScroller scroller, int dataIndex);
-
         EnhancedScrollerCellView GetCellView(EnhancedScroller scroller, int dataIndex, int cellIndex);
     }
 

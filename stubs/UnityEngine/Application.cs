@@ -19,15 +19,13 @@ namespace UnityEngine
     public enum NetworkReachability
     {
         NotReachable,
-        ReachableViaCarrierDataNetwork,
         ReachableViaLocalAreaNetwork
     }
 
     public enum SystemLanguage
     {
         English = 10,
-        Japanese = 22,
-        Unknown = 42
+        Japanese = 22
     }
 
     public static class Application
@@ -62,7 +60,7 @@ namespace UnityEngine
             get { return CultureInfo.CurrentUICulture.TwoLetterISOLanguageName == "ja" ? SystemLanguage.Japanese : SystemLanguage.English; }
         }
 
-        public static int targetFrameRate { get; set; } = -1;
+        public static int targetFrameRate { get; set; }
 
         public static void OpenURL(string url)
         {
@@ -77,8 +75,6 @@ namespace UnityEngine
         public static float deltaTime { get; internal set; }
 
         public static float unscaledTime { get; internal set; }
-
-        public static float unscaledDeltaTime { get; internal set; }
 
         public static int frameCount { get; internal set; }
     }

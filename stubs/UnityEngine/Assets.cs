@@ -3,7 +3,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
-using System.Text;
 
 namespace UnityEngine
 {
@@ -74,11 +73,6 @@ namespace UnityEngine
         {
             return new ResourceRequest(Load<T>(path));
         }
-
-        public static AsyncOperation UnloadUnusedAssets()
-        {
-            return new AsyncOperation();
-        }
     }
 
     public class YieldInstruction
@@ -90,11 +84,6 @@ namespace UnityEngine
         public bool isDone
         {
             get { return true; }
-        }
-
-        public float progress
-        {
-            get { return 1f; }
         }
     }
 
@@ -149,9 +138,7 @@ namespace UnityEngine
 
     public enum FilterMode
     {
-        Point,
-        Bilinear,
-        Trilinear
+        Point
     }
 
     public class Texture : Object
@@ -160,7 +147,7 @@ namespace UnityEngine
 
         public virtual int height { get; set; }
 
-        public FilterMode filterMode { get; set; } = FilterMode.Bilinear;
+        public FilterMode filterMode { get; set; }
     }
 
     public class Texture2D : Texture
@@ -183,7 +170,7 @@ namespace UnityEngine
         {
         }
 
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit = 100f)
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit)
         {
             Sprite s = new Sprite();
             s._texture = texture;
@@ -197,21 +184,6 @@ namespace UnityEngine
         public Texture2D texture
         {
             get { return _texture; }
-        }
-
-        public Rect rect
-        {
-            get { return _rect; }
-        }
-
-        public Vector2 pivot
-        {
-            get { return _pivot; }
-        }
-
-        public float pixelsPerUnit
-        {
-            get { return _pixelsPerUnit; }
         }
 
         public Bounds bounds
@@ -240,30 +212,14 @@ namespace UnityEngine
             _colors[name] = value;
         }
 
-        public Color GetColor(string name)
-        {
-            Color c;
-            return _colors.TryGetValue(name, out c) ? c : new Color(1f, 1f, 1f, 1f);
-        }
-
         public void SetFloat(string name, float value)
         {
             _floats[name] = value;
-        }
-
-        public float GetFloat(string name)
-        {
-            float f;
-            return _floats.TryGetValue(name, out f) ? f : 0f;
         }
     }
 
     public sealed class AudioClip : Object
     {
-        public float length
-        {
-            get { return 1f; }
-        }
     }
 
     public class TextAsset : Object
@@ -278,11 +234,6 @@ namespace UnityEngine
         public string text
         {
             get { return _text; }
-        }
-
-        public byte[] bytes
-        {
-            get { return Encoding.UTF8.GetBytes(_text); }
         }
 
         public override string ToString()

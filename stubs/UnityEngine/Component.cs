@@ -17,12 +17,6 @@ namespace UnityEngine
             get { return (object)_gameObject == null ? null : _gameObject._transform; }
         }
 
-        public string tag
-        {
-            get { return _gameObject.tag; }
-            set { _gameObject.tag = value; }
-        }
-
         internal override string GetName()
         {
             return (object)_gameObject == null ? base.GetName() : _gameObject.name;
@@ -38,11 +32,6 @@ namespace UnityEngine
             {
                 _gameObject.name = value;
             }
-        }
-
-        public Component GetComponent(Type type)
-        {
-            return _gameObject.GetComponent(type);
         }
 
         public T GetComponent<T>()
@@ -85,11 +74,6 @@ namespace UnityEngine
                     Engine.SyncBehaviour(mb);
                 }
             }
-        }
-
-        public bool isActiveAndEnabled
-        {
-            get { return _enabled && (object)_gameObject != null && _gameObject.activeInHierarchy; }
         }
     }
 

@@ -21,7 +21,6 @@ namespace UnityEngine
         private static List<GameObject> _objects = new List<GameObject>();
         private static List<MonoBehaviour> _behaviours = new List<MonoBehaviour>();
         private static List<Object> _pendingDestroy = new List<Object>();
-        private static readonly List<KeyValuePair<Object, float>> _timedDestroy = new List<KeyValuePair<Object, float>>();
         private static string _pendingScene;
         private static bool _inFrame;
         private static int _buildDepth;
@@ -34,8 +33,6 @@ namespace UnityEngine
         public static string Identifier = Env("GAME_IDENTIFIER", "jp.fenmerio.tapHammers");
         public static string Version = Env("GAME_VERSION", "1.0.0");
         public static string GameServerUrl = Env("GAMESERVER_URL", null);
-
-        public static string ActiveSceneName { get; private set; } = string.Empty;
 
         internal static bool AssetBuilding
         {
@@ -85,7 +82,6 @@ namespace UnityEngine
         public static void RunFrame(float deltaTime)
         {
             Time.deltaTime = deltaTime;
-            Time.unscaledDeltaTime = deltaTime;
             Time.time += deltaTime;
             Time.unscaledTime += deltaTime;
             Time.frameCount++;
@@ -115,14 +111,6 @@ namespace UnityEngine
                     }
                 }
                 DG.Tweening.DOTween.ManualUpdate(deltaTime, deltaTime);
-                for (int i = _timedDestroy.Count - 1; i >= 0; i--)
-                {
-                    if (_timedDestroy[i].Value <= Time.time)
-                    {
-                        _pendingDestroy.Add(_timedDestroy[i].Key);
-                        _timedDestroy.RemoveAt(i);
-                    }
-                }
                 while (_pendingDestroy.Count > 0)
                 {
                     List<Object> pending = _pendingDestroy;
@@ -190,7 +178,6 @@ namespace UnityEngine
             _objects = new List<GameObject>();
             _behaviours = new List<MonoBehaviour>();
             _pendingDestroy = new List<Object>();
-            _timedDestroy.Clear();
             _scenes.Clear();
             _prefabBuilders.Clear();
             _prefabs.Clear();
@@ -198,8 +185,7 @@ namespace UnityEngine
             Resources.ClearCache();
             _pendingScene = null;
             _buildDepth = _assetDepth = _messageDepth = 0;
-            ActiveSceneName = string.Empty;
-            Time.time = Time.deltaTime = Time.unscaledTime = Time.unscaledDeltaTime = 0f;
+            Time.time = Time.deltaTime = Time.unscaledTime = 0f;
             Time.frameCount = 0;
             DG.Tweening.DOTween.KillAll();
         }
@@ -219,7 +205,6 @@ namespace UnityEngine
                     DestroyNow(go);
                 }
             }
-            ActiveSceneName = name;
             _buildDepth++;
             int saved = _messageDepth;
             _messageDepth = 0;
@@ -263,8 +248,6 @@ namespace UnityEngine
             _prefabs[path] = go;
             return go;
         }
-
-        // ---- objects, messages ----
 
         internal static void Track(GameObject go)
         {
@@ -411,19 +394,13 @@ namespace UnityEngine
             return null;
         }
 
-        // ---- destroy ----
-
-        internal static void Destroy(Object obj, float t)
+        internal static void Destroy(Object obj)
         {
             if ((object)obj == null || obj._destroyed)
             {
                 return;
             }
-            if (t > 0f)
-            {
-                _timedDestroy.Add(new KeyValuePair<Object, float>(obj, Time.time + t));
-            }
-            else if (_inFrame)
+            if (_inFrame)
             {
                 _pendingDestroy.Add(obj);
             }
@@ -505,8 +482,6 @@ namespace UnityEngine
                 MarkDestroyed(child._gameObject);
             }
         }
-
-        // ---- scene-built objects ----
 
         internal static bool IsEngineType(Type t)
         {
@@ -646,8 +621,6 @@ namespace UnityEngine
             child.SetActive(true);
             return result;
         }
-
-        // ---- Instantiate ----
 
         internal static Object Clone(Object original, Transform parent)
         {

@@ -12,11 +12,6 @@ namespace UnityEngine.Events
     {
         protected readonly List<Delegate> _listeners = new List<Delegate>();
 
-        public void RemoveAllListeners()
-        {
-            _listeners.Clear();
-        }
-
         protected void Add(Delegate call)
         {
             if (call != null)
@@ -38,7 +33,6 @@ namespace UnityEngine.Events
 
     public class UnityEvent : UnityEventBase
     {
-        public void AddListener(UnityAction call) { Add(call); }
         public void RemoveListener(UnityAction call) { Remove(call); }
 
         public void Invoke()

@@ -35,17 +35,7 @@ namespace UnityEngine
             get { return _transform; }
         }
 
-        public GameObject gameObject
-        {
-            get { return this; }
-        }
-
         public string tag { get; set; }
-
-        public bool activeSelf
-        {
-            get { return _activeSelf; }
-        }
 
         public bool activeInHierarchy
         {
@@ -89,12 +79,9 @@ namespace UnityEngine
             }
             foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
             {
-                foreach (Type r in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
+                if (req.m_Type0 != type && FindComponent(req.m_Type0) == null)
                 {
-                    if (r != null && r != type && FindComponent(r) == null)
-                    {
-                        AddComponent(r);
-                    }
+                    AddComponent(req.m_Type0);
                 }
             }
             Component c = AttachNew(type);
@@ -155,13 +142,13 @@ namespace UnityEngine
             return default(T);
         }
 
-        public T GetComponentInChildren<T>(bool includeInactive = false)
+        public T GetComponentInChildren<T>(bool includeInactive)
         {
             T[] all = GetComponentsInChildren<T>(includeInactive);
             return all.Length > 0 ? all[0] : default(T);
         }
 
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false)
+        public T[] GetComponentsInChildren<T>(bool includeInactive)
         {
             List<T> list = new List<T>();
             Collect(_transform, includeInactive, list);

@@ -79,7 +79,7 @@ namespace UnityEngine.Networking
                     }
                     using (HttpResponseMessage res = await Client.SendAsync(msg).ConfigureAwait(false))
                     {
-                        downloadHandler.data = await res.Content.ReadAsByteArrayAsync().ConfigureAwait(false);
+                        downloadHandler._data = await res.Content.ReadAsByteArrayAsync().ConfigureAwait(false);
                         responseCode = (long)res.StatusCode;
                         if (responseCode >= 400)
                         {
@@ -126,9 +126,8 @@ namespace UnityEngine.Networking
 
     public class DownloadHandler
     {
-        private byte[] _data = new byte[0];
+        internal byte[] _data = new byte[0];
 
-        public byte[] data { get { return _data; } set { _data = value ?? new byte[0]; } }
         public string text { get { return Encoding.UTF8.GetString(_data); } }
     }
 }

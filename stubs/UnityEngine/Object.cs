@@ -26,26 +26,7 @@ namespace UnityEngine
 
         public static void Destroy(Object obj)
         {
-            Engine.Destroy(obj, 0f);
-        }
-
-        public static void Destroy(Object obj, float t)
-        {
-            Engine.Destroy(obj, t);
-        }
-
-        public static void DestroyImmediate(Object obj)
-        {
-            Engine.DestroyNow(obj);
-        }
-
-        public static void DontDestroyOnLoad(Object target)
-        {
-            GameObject go = target as GameObject ?? (target as Component)?.gameObject;
-            if ((object)go != null)
-            {
-                go.transform.root.gameObject._dontDestroy = true;
-            }
+            Engine.Destroy(obj);
         }
 
         public static Object Instantiate(Object original)
@@ -53,19 +34,9 @@ namespace UnityEngine
             return Engine.Clone(original, null);
         }
 
-        public static Object Instantiate(Object original, Transform parent)
-        {
-            return Engine.Clone(original, parent);
-        }
-
         public static T Instantiate<T>(T original) where T : Object
         {
             return (T)Engine.Clone(original, null);
-        }
-
-        public static T Instantiate<T>(T original, Transform parent) where T : Object
-        {
-            return (T)Engine.Clone(original, parent);
         }
 
         internal Object ShallowCopy()
@@ -102,11 +73,6 @@ namespace UnityEngine
         public static bool operator !=(Object x, Object y)
         {
             return !(x == y);
-        }
-
-        public static implicit operator bool(Object o)
-        {
-            return !IsNull(o);
         }
 
         public override bool Equals(object other)

@@ -6,9 +6,7 @@ namespace UnityEngine
 {
     public enum SpriteMaskInteraction
     {
-        None,
-        VisibleInsideMask,
-        VisibleOutsideMask
+        None
     }
 
     public class Renderer : Component
@@ -22,7 +20,7 @@ namespace UnityEngine
             set { _enabledValue = value; }
         }
 
-        public string sortingLayerName { get; set; } = "Default";
+        public string sortingLayerName { get; set; }
 
         public int sortingOrder { get; set; }
 
@@ -30,11 +28,6 @@ namespace UnityEngine
         {
             get { return _material ?? (_material = new Material()); }
             set { _material = value; }
-        }
-
-        public virtual Bounds bounds
-        {
-            get { return new Bounds(transform.position, new Vector3(0f, 0f, 0f)); }
         }
     }
 
@@ -46,7 +39,7 @@ namespace UnityEngine
 
         public SpriteMaskInteraction maskInteraction { get; set; }
 
-        public override Bounds bounds
+        public Bounds bounds
         {
             get
             {
@@ -73,8 +66,6 @@ namespace UnityEngine
         {
             _all.Add(this);
         }
-
-        public float orthographicSize { get; set; } = 5f;
 
         public static Camera main
         {
@@ -107,8 +98,6 @@ namespace UnityEngine
     {
         public float alpha { get; set; } = 1f;
 
-        public bool blocksRaycasts { get; set; } = true;
-
-        public bool interactable { get; set; } = true;
+        public bool blocksRaycasts { get; set; }
     }
 }

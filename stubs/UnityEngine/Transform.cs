@@ -23,29 +23,6 @@ namespace UnityEngine
             set { SetParent(value); }
         }
 
-        public Transform root
-        {
-            get
-            {
-                Transform t = this;
-                while ((object)t._parent != null)
-                {
-                    t = t._parent;
-                }
-                return t;
-            }
-        }
-
-        public int childCount
-        {
-            get { return _children.Count; }
-        }
-
-        public Transform GetChild(int index)
-        {
-            return _children[index];
-        }
-
         public IEnumerator GetEnumerator()
         {
             return _children.ToArray().GetEnumerator();
@@ -130,11 +107,6 @@ namespace UnityEngine
                 _localScale = (object)parent == null ? scale : Div(scale, parent.lossyScale);
             }
             Engine.SyncTree(_gameObject);
-        }
-
-        public int GetSiblingIndex()
-        {
-            return (object)_parent == null ? 0 : _parent._children.IndexOf(this);
         }
 
         public void SetSiblingIndex(int index)

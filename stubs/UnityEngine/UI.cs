@@ -7,15 +7,8 @@ namespace UnityEngine
 {
     public enum TextAnchor
     {
-        UpperLeft,
-        UpperCenter,
-        UpperRight,
         MiddleLeft,
-        MiddleCenter,
-        MiddleRight,
-        LowerLeft,
-        LowerCenter,
-        LowerRight
+        MiddleCenter
     }
 }
 
@@ -38,12 +31,10 @@ namespace UnityEngine.UI
         protected string _text = string.Empty;
         [SerializeField]
         protected int _fontSize = 14;
-        [SerializeField]
-        protected TextAnchor _alignment = TextAnchor.UpperLeft;
 
         public virtual string text { get { return _text; } set { _text = value ?? string.Empty; } }
         public int fontSize { get { return _fontSize; } set { _fontSize = value; } }
-        public TextAnchor alignment { get { return _alignment; } set { _alignment = value; } }
+        public TextAnchor alignment { get; set; }
 
         // Estimates: half an em per narrow character, a full em per wide (CJK) one; 1.2 em per line.
         public float preferredWidth
@@ -79,11 +70,9 @@ namespace UnityEngine.UI
     {
         [SerializeField]
         protected Sprite _sprite;
-        [SerializeField]
-        protected float _fillAmount = 1f;
 
         public Sprite sprite { get { return _sprite; } set { _sprite = value; } }
-        public float fillAmount { get { return _fillAmount; } set { _fillAmount = Mathf.Clamp01(value); } }
+        public float fillAmount { get; set; }
     }
 
     public class Selectable : MonoBehaviour

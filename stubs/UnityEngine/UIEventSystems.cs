@@ -27,10 +27,7 @@ namespace UnityEngine.EventSystems
     {
         public BaseEventData(EventSystem eventSystem)
         {
-            currentEventSystem = eventSystem;
         }
-
-        public EventSystem currentEventSystem { get; private set; }
     }
 
     public class PointerEventData : BaseEventData
@@ -42,23 +39,9 @@ namespace UnityEngine.EventSystems
 
     public enum EventTriggerType
     {
-        PointerEnter,
-        PointerExit,
         PointerDown,
         PointerUp,
-        PointerClick,
-        Drag,
-        Drop,
-        Scroll,
-        UpdateSelected,
-        Select,
-        Deselect,
-        Move,
-        InitializePotentialDrag,
-        BeginDrag,
-        EndDrag,
-        Submit,
-        Cancel
+        PointerClick
     }
 
     // Entries only: the host plays the event system and invokes the matching entries' callbacks.

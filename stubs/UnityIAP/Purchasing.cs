@@ -10,14 +10,8 @@ namespace UnityEngine.Purchasing
 {
     public enum PurchaseFailureReason
     {
-        PurchasingUnavailable,
-        ExistingPurchasePending,
         ProductUnavailable,
-        SignatureInvalid,
-        UserCancelled,
-        PaymentDeclined,
-        DuplicateTransaction,
-        Unknown
+        PaymentDeclined
     }
 
     public enum AppStore
@@ -111,7 +105,7 @@ namespace UnityEngine.Purchasing
         {
         }
 
-        public bool consumePurchase = true;
+        public bool consumePurchase;
 
         public OnPurchaseCompletedEvent onPurchaseComplete = new OnPurchaseCompletedEvent();
 

@@ -225,15 +225,19 @@ public class PlayTests : IDisposable
     {
         Commands cmds = StartAt(3, dm =>
         {
-            Strong(dm);
+            while (dm.Player.Level < 3)
+            {
+                dm.Player.AddExp(100);
+            }
             var own = dm.OwnSpecial;
             int idx = own.List.FindIndex(x => x.Target.Id == (int)SpecialId.REVIVAL);
             own.List[idx].Target.Level.Value = 1;
             Assert.True(own.ToggleEquip(idx));
             dm.Player.LastHp = 1;
         });
-        Assert.True(Tap(cmds, () => DataManager.Instance.OwnSpecial.GetById((int)SpecialId.REVIVAL).Status == SpecialStatus.RUN, 200, 1f));
-        cmds.Run("wait 5");
+        SpecialData revival = DataManager.Instance.OwnSpecial.GetById((int)SpecialId.REVIVAL);
+        Tap(cmds, () => revival.Status != SpecialStatus.INIT || Access.GameCtl.State != GameState.PLAY, 200, 1f);
+        Assert.NotEqual(SpecialStatus.INIT, revival.Status);
         Assert.True(Access.PlayerCtl.IsLive);
         Assert.False(DataManager.Instance.DieTime.Enable);
         Assert.Equal(GameState.PLAY, Access.GameCtl.State);

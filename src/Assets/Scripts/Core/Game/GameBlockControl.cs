@@ -6,8 +6,6 @@ using UnityEngine;
 [RequireComponent(typeof(GameResourcePartControl))]
 public class GameBlockControl : GameObjectControl
 {
-    public int Id { get { return _id; } }
-
     /// <summary>
     /// Whether the last update changed the look (a new crack).
     /// </summary>
@@ -17,8 +15,6 @@ public class GameBlockControl : GameObjectControl
     protected BlockData _blockDt;
 
     private static double _lastSoundTime;
-
-    protected int _id;
 
     protected int _viewIdx;
 
@@ -56,8 +52,6 @@ public class GameBlockControl : GameObjectControl
     /// ********************************************
     protected virtual bool Init(int id, int serial)
     {
-        _id = id;
-
         BlockData dt = BlockData.Create(id, serial);
         SetData(dt);
 
