@@ -1,16 +1,19 @@
 // The command interpreter. One command per line; each is echoed as "> line"; blank lines and "#..." are skipped.
 //   wait S                      run frames for S seconds (1/30 s frames; real-time pace unless fast); while paused
 //                               no frames run: the time passes on the wall clock only (not at all when fast)
-//   call Type[.i].Method [args] invoke a public method on the i-th (0-based) live, active component whose class is
-//                               Type (else a subclass of Type); args converted to the parameter types (int, float,
-//                               bool, string, enum ...); a non-void result is printed; then 1 frame
-//   press Type[.i]              a finger on that object: OnPointerDown/OnPointerUp of its pointer handlers, its
-//                               EventTrigger PointerDown/PointerUp/PointerClick entries, then Button.onClick; 1 frame
+//   call Type[.i].Method [args] invoke a public method on the i-th (0-based) live component whose class is Type (else
+//                               a subclass of Type), the active ones counted first; args converted to the parameter
+//                               types (int, float, bool, string, enum ...); a non-void result is printed; a void
+//                               handler is refused (one line says why) on a target a finger can't reach: inactive,
+//                               or under a CanvasGroup that blocks no raycasts; then 1 frame
+//   press Type[.i]              a finger on that object (refused as call is): OnPointerDown/OnPointerUp of its
+//                               pointer handlers, its EventTrigger PointerDown/PointerUp/PointerClick entries, then
+//                               Button.onClick; 1 frame
 //   touch S                     GameUIControl.OnTouchDown, frames for S seconds, OnTouchUp, 1 frame
-//   show [text]                 print the live active Text components (path: text), non-empty, optionally only
-//                               those whose line contains text
+//   show [text]                 print the live active Text components (path: text), non-empty, not under a
+//                               CanvasGroup whose alpha is 0, optionally only those whose line contains text
 //   pause / resume              OnApplicationPause(true/false) on every live behaviour; 1 frame
-//   quit                        stop
+//   quit                        the app goes to the background (unless it is there already), then stop
 // Run returns everything printed meanwhile (the game's log included) and also writes it to the console.
 using System;
 using System.Collections.Generic;
@@ -77,7 +80,14 @@ public class Commands
         {
             case "wait": Wait(Seconds(args)); break;
             case "call": Call(args); Frames(1); break;
-            case "press": Press(Find(args[0], out _)); Frames(1); break;
+            case "press":
+                var c = Find(args[0], out _);
+                if (Reachable(c))
+                {
+                    Press(c);
+                }
+                Frames(1);
+                break;
             case "touch":
                 var ui = Find("GameUIControl", out _) as GameUIControl;
                 ui.OnTouchDown();
@@ -88,9 +98,21 @@ public class Commands
             case "show": Show(line.Length > 5 ? line.Substring(5) : null); break;
             case "pause": Engine.SendApplicationPause(true); Frames(1); _paused = true; break;
             case "resume": _paused = false; Engine.SendApplicationPause(false); Frames(1); break;
-            case "quit": Quit = true; break;
+            case "quit": Leave(); break;
             default: Console.WriteLine("unknown command: " + cmd); break;
         }
+    }
+
+    // Leaving the app sends it to the background first (OnApplicationPause(true), as on a phone), then stops.
+    public void Leave()
+    {
+        if (!_paused)
+        {
+            Engine.SendApplicationPause(true);
+            Frames(1);
+            _paused = true;
+        }
+        Quit = true;
     }
 
     private static int Seconds(string[] args)
@@ -135,7 +157,7 @@ public class Commands
         }
     }
 
-    // "Type[.i]": the i-th live active component of class Type, else of a subclass of Type.
+    // "Type[.i]": the i-th live component of class Type, else of a subclass of Type; the active ones come first.
     public static Component Find(string spec, out string rest)
     {
         var parts = spec.Split('.');
@@ -145,7 +167,7 @@ public class Commands
             used = 2;
         }
         rest = string.Join(".", parts.Skip(used));
-        var all = Scenes.Live().ToList();
+        var all = Scenes.Live().Concat(Scenes.Live(true).Where(x => !x.gameObject.activeInHierarchy)).ToList();
         var list = all.Where(c => c.GetType().Name == parts[0]).ToList();
         if (list.Count == 0)
         {
@@ -188,6 +210,10 @@ public class Commands
         {
             call[i] = i < values.Length ? Convert(values[i], ps[i].ParameterType) : ps[i].DefaultValue;
         }
+        if (m.ReturnType == typeof(void) && !Reachable(target))
+        {
+            return;
+        }
         var result = m.Invoke(target, call);
         if (m.ReturnType != typeof(void))
         {
@@ -206,6 +232,20 @@ public class Commands
             return s;
         }
         return System.Convert.ChangeType(s, t, CultureInfo.InvariantCulture);
+    }
+
+    // A finger reaches only what the screen shows: not an inactive object, nor one under a CanvasGroup that blocks
+    // no raycasts (a hidden dialog or button). Prints why it is refused.
+    private static bool Reachable(Component c)
+    {
+        var grp = Groups(c.transform).FirstOrDefault(g => !g.blocksRaycasts);
+        string why = !c.gameObject.activeInHierarchy ? "is inactive"
+            : grp != null ? "is hidden (" + grp.name + "'s CanvasGroup blocks no raycasts)" : null;
+        if (why != null)
+        {
+            Console.WriteLine("refused: " + Path(c.transform) + " " + why);
+        }
+        return why == null;
     }
 
     // Pointer down then up on the component's object, its EventTrigger entries, then its Button.
@@ -265,14 +305,24 @@ public class Commands
     // False when a CanvasGroup on the object or above it has alpha 0 (a hidden dialog or view).
     private static bool Visible(Transform t)
     {
+        return !Groups(t).Any(g => g.alpha <= 0f);
+    }
+
+    // The CanvasGroups on the object and above it, up to one that ignores its parent groups.
+    private static IEnumerable<CanvasGroup> Groups(Transform t)
+    {
         for (; t != null; t = t.parent)
         {
-            if (Own<CanvasGroup>(t.gameObject).Any(g => g.alpha <= 0f))
+            var own = Own<CanvasGroup>(t.gameObject);
+            foreach (var g in own)
             {
-                return false;
+                yield return g;
+            }
+            if (own.Any(g => g.ignoreParentGroups))
+            {
+                yield break;
             }
         }
-        return true;
     }
 
     private static string Path(Transform t)

@@ -70,7 +70,8 @@ public static partial class Scenes
     private static UIRootTabViewControl Menu(Transform parent)
     {
         var menu = Node("Menu", parent);
-        var header = Node("Header", menu.transform, typeof(UIHeaderControl), typeof(UIRootTabGroupControl));
+        var header = Node("Header", menu.transform, typeof(UIHeaderControl), typeof(UIRootTabGroupControl), typeof(CanvasGroup));
+        header.GetComponent<CanvasGroup>().ignoreParentGroups = true; // the tab bar stays on screen while the menu is down
         var root = menu.AddComponent<UIRootTabViewControl>(); // after its header: the header's Awake comes first
         Set(root, "_rootTabGrpCtl", header.GetComponent<UIRootTabGroupControl>());
         Set(header.GetComponent<UIRootTabGroupControl>(), "Parent", root);

@@ -2,7 +2,7 @@
 //   dotnet run --project host [-- [--scene NAME] [--fast] [--data DIR] [commands-file]]
 // Sets the Engine settings (data path: --data, else env GAME_DATA_PATH, else the Engine default), registers the
 // scene and prefab builders, loads the first scene (LaunchScene, or --scene NAME), then runs the commands of
-// Commands.cs read from the file or standard input, one per line; end of input = quit.
+// Commands.cs read from the file or standard input, one per line; end of input = quit (the app leaves through the background).
 using System;
 using System.IO;
 using UnityEngine;
@@ -27,13 +27,12 @@ public static class HostApp
         Commands = new Commands(fast);
     }
 
-    // Loads the first scene, runs one frame so that it is built and started, and tells it the app is in the
-    // foreground (Unity sends OnApplicationPause(false) once after start-up).
+    // Loads the first scene and runs one frame so that it is built and started (each behaviour gets
+    // OnApplicationPause(false) from the Engine right after its Awake, as in Unity).
     public static void Start(string scene = null)
     {
         Engine.LoadScene(scene ?? FirstScene);
         Commands.Frames(1);
-        Engine.SendApplicationPause(false);
     }
 
     public static int Main(string[] args)
@@ -61,6 +60,10 @@ public static class HostApp
             {
                 break;
             }
+        }
+        if (!Commands.Quit)
+        {
+            Commands.Leave();
         }
         return 0;
     }

@@ -49,10 +49,10 @@ public static partial class Scenes
 
     // ---- helpers ----
 
-    // Every live, active component under the current scene's root.
-    public static IEnumerable<Component> Live()
+    // Every live, active component under the current scene's root (inactive ones too if asked).
+    public static IEnumerable<Component> Live(bool includeInactive = false)
     {
-        return _root == null ? Enumerable.Empty<Component>() : _root.GetComponentsInChildren<Component>(false);
+        return _root == null ? Enumerable.Empty<Component>() : _root.GetComponentsInChildren<Component>(includeInactive);
     }
 
     public static GameObject Root(string name)
@@ -156,14 +156,12 @@ public static partial class Scenes
     }
 
     // References a scene leaves null (code finds or makes them): the BtnCtl of a view that is no tab, a part's
-    // _resourceCtl, the hero's runtime area; the death dialog has no sliding frame (it closes at once, so its
-    // Update does not redo the revived HP).
+    // _resourceCtl, the hero's runtime area.
     private static readonly (Type, string)[] Unset =
     {
         (typeof(UIViewControl), "BtnCtl"),
         (typeof(GameResourcePartControl), "_resourceCtl"),
         (typeof(GamePlayerControl), "_areaCtl"),
-        (typeof(UIDeathDialogViewControl), "_frameCtl"),
     };
 
     // The values a scene (or prefab) holds that code needs; by component type, so any scene/prefab gets them.

@@ -289,6 +289,7 @@ namespace UnityEngine
             {
                 b._awoken = true;
                 Call(b, Msg(b).Awake, null);
+                Call(b, Msg(b).OnApplicationPause, new object[] { false });
             }
             bool want = !b._destroyed && Live(go) && b._enabled;
             if (want && !b._onEnabled)

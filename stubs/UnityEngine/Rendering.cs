@@ -98,6 +98,9 @@ namespace UnityEngine
     {
         public float alpha { get; set; } = 1f;
 
-        public bool blocksRaycasts { get; set; }
+        public bool blocksRaycasts { get; set; } = true;
+
+        // Set by a scene: the group ignores the alpha and raycast settings of the groups above it.
+        public bool ignoreParentGroups { get; set; }
     }
 }

@@ -96,16 +96,22 @@ public class AppTests : IDisposable
         c.Run("call UIBonusDialogViewControl.OnOk");
         Assert.Equal(gold + 500, Dm.GoldAmount.Amount);
         Assert.False(Dm.Game.IsDailyLogin());
+        c.Run("wait 1");
+        Assert.StartsWith("refused:", c.Run("call UIBonusDialogViewControl.OnOk").Split('\n')[1]);
+        Assert.Equal(gold + 500, Dm.GoldAmount.Amount);
     }
 
     [Fact]
-    public void J23_RestReward_AfterTheBackgroundOffersGold()
+    public void J23_RestReward_TheNextStartOffersGoldForTheTimeAway()
     {
-        Commands c = Start(dm => Cleared(dm, 1));
+        Start(dm => Cleared(dm, 1)).Run("quit");
+        TestGame.Restart(_dir);
+        Dm.Game.PolicyId = Dm.Game.ScenarioId = 1;
         Dm.Network.UpdateUtcDate(DateTime.UtcNow);
-        c.Run("pause");
         SetDate(Dm.Network, "CloseUtcDate", DateTime.UtcNow.AddMinutes(-30));
-        c.Run("resume");
+        Dm.Save();
+        Commands c = TestGame.Start(_dir);
+        c.Run("wait 2");
         Assert.InRange(Dm.Game.CloseSec, 1800, 1810);
         Assert.True(Scenes.Get<UIFadeControl>(Ui, "_restRewardBtnCtl").Visible);
         double gold = Dm.GoldAmount.Amount;
@@ -151,7 +157,7 @@ public class AppTests : IDisposable
         c.Run("call SettingScrollerCellControl.OnToggleSound");
         Assert.False(playing());
         Assert.Contains("OFF", c.Run("show OFF"));
-        c.Run("pause");
+        c.Run("quit");
 
         c = TestGame.Start(_dir, "GameScene");
         c.Run("wait 2");
@@ -173,7 +179,7 @@ public class AppTests : IDisposable
         c.Run(Press("HowtoScroller1Tab"));
         c.Run(Press("SettingScroller0Tab"));
         Assert.Equal(InformationType.NONE, badge("SettingTab"));
-        c.Run("pause");
+        c.Run("quit");
 
         TestGame.Start(_dir, "GameScene").Run("wait 2");
         Assert.True(Dm.Game.IsHowto);

@@ -74,12 +74,15 @@ public class MenuTests : IDisposable
         Assert.Contains("転生しますか", Run("show 転生しますか"));
         Run("call UIMessageDialogViewControl.OnYes", "wait 3");
         Assert.True(GameAccessControl.Instance.RebornStageCtl.Visible);
+        Assert.Equal(GameState.PAUSE, GameAccessControl.Instance.GameCtl.State);
         Run("wait 6");
         Assert.False(GameAccessControl.Instance.RebornStageCtl.Visible);
         Assert.Equal(1, Dm.Game.RebornCnt);
         Assert.Equal(1, Dm.Player.Level);
         Assert.Equal(3, Dm.OwnWeapon.List.Count);
         Assert.Equal(5000, Dm.GoldAmount.Amount);
+        Assert.Equal(Dm.Player.Status.Hp.Value, Dm.Player.LastHp);
+        Assert.Equal(1, Dm.Quest.CurrentSerial.Value);
         Run("wait 4");
         Assert.True(((GameTreasureStageControl)Commands.Find("GameTreasureStageControl", out _)).Visible);
     }

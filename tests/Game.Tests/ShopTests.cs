@@ -28,29 +28,31 @@ public class ShopTests : IDisposable
         Commands c = TestGame.Start(_dir, "GameScene");
         c.Run("wait 1");
         DataManager dm = DataManager.Instance;
-        dm.ReceiveReward(RewardEntity.CreateGem(60));
+        dm.ReceiveReward(RewardEntity.CreateGem(10));
         c.Run("press TabButtonControl.2");
         c.Run("call ShopScrollerCellControl.0.OnBuy");
-        Assert.Equal(50, dm.GemAmount.Amount);
+        Assert.Equal(0, dm.GemAmount.Amount);
         Assert.Equal(dm.Game.GetGoldByGem(10), dm.GoldAmount.Amount);
         Assert.True(dm.GoldAmount.Amount > 0);
-
-        c.Run("call ShopScrollerCellControl.2.OnBuy");
-        c.Run("wait 1");
-        Assert.Equal(0, dm.GemAmount.Amount);
-        Assert.Equal(1, dm.Game.TreasureCnt.Value);
-        Assert.True(GameAccessControl.Instance.TreasureStageCtl.Visible);
 
         Assert.False(Scenes.Get<UIButtonControl>(Cell(2), "_purchaseBtn").Enable);
         c.Run("call ShopScrollerCellControl.2.OnBuy");
         Assert.Equal(0, dm.GemAmount.Amount);
-        Assert.Equal(1, dm.Game.TreasureCnt.Value);
+        Assert.Equal(0, dm.Game.TreasureCnt.Value);
 
         c.Run("call ShopScrollerCellControl.2.OnDetail");
         c.Run("wait 0.5");
         string table = c.Run("show");
         Assert.Contains("宝箱のレア度確率について", table);
         Assert.Contains("★1 90%", table);
+        c.Run("call UIMessageDialogViewControl.OnNo");
+
+        dm.ReceiveReward(RewardEntity.CreateGem(50));
+        c.Run("call ShopScrollerCellControl.2.OnBuy");
+        c.Run("wait 1");
+        Assert.Equal(0, dm.GemAmount.Amount);
+        Assert.Equal(1, dm.Game.TreasureCnt.Value);
+        Assert.True(GameAccessControl.Instance.TreasureStageCtl.Visible);
     }
 
     [Fact]

@@ -100,7 +100,7 @@ public class UIDeathDialogViewControl : UIDialogViewControl, IPauseControl
     //=========================================================================
     protected override void Update()
     {
-        if (!Visible){
+        if (!Visible || _isCloseFlg){
             return;
         }
 

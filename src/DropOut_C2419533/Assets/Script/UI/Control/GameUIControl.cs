@@ -1116,7 +1116,7 @@ public class GameUIControl : BaseUIControl
 
             PauseVisible(false, true);
 
-            GameAccessControl.Instance.GameCtl.Pause(PauseId.REBORN_STAGE, false);
+            GameAccessControl.Instance.GameCtl.Pause(PauseId.REBORN_STAGE, true);
 
             GameAccessControl.Instance.FadeViewCtl.PriorityRun(FadeViewStatus.IN, true, null, () =>
             {
