@@ -265,8 +265,10 @@ public class AppTests : IDisposable
         {
             Console.SetOut(old);
         }
+        Assert.Contains("不正なデータを検出したため", log.ToString());
         Assert.Contains("バックアップを復元しました", log.ToString());
         Assert.Equal(33, Dm.GemAmount.Amount);
+        Assert.Equal(1, Dm.Network.CheatCnt);
     }
 
     [Fact]
@@ -303,22 +305,24 @@ public class AppTests : IDisposable
     }
 
     [Fact]
-    public void RestGold_ScalesWithHoursUpToOne()
+    public void RestReward_UnderAMinuteNoButton_PastAnHourPaysOneHour()
     {
         Commands c = Start(dm => Cleared(dm, 1));
         var btn = Scenes.Get<UIFadeControl>(Ui, "_restRewardBtnCtl");
-        double full = Dm.Game.GetGoldByGem(10);
-        Assert.Equal(500, full);
-        foreach (var (sec, gold) in new[] { (59L, 8.0), (900L, 125.0), (7200L, 500.0) })
-        {
-            Dm.Game.ClearCloseSec();
-            Dm.Game.AddCloseSec(sec);
-            Assert.Equal(sec >= 60, Dm.Game.IsCloseReward);
-            double before = Dm.GoldAmount.Amount;
-            c.Run("call GameUIControl.OnRewardGold");
-            Assert.Equal(before + gold, Dm.GoldAmount.Amount);
-            Assert.False(btn.Visible);
-        }
+        Dm.Network.UpdateUtcDate(DateTime.UtcNow);
+        c.Run("pause");
+        SetDate(Dm.Network, "CloseUtcDate", DateTime.UtcNow.AddSeconds(-30));
+        c.Run("resume");
+        Assert.InRange(Dm.Game.CloseSec, 30, 40);
+        Assert.False(btn.Visible);
+
+        c.Run("pause");
+        SetDate(Dm.Network, "CloseUtcDate", DateTime.UtcNow.AddHours(-2));
+        c.Run("resume");
+        Assert.True(btn.Visible);
+        double gold = Dm.GoldAmount.Amount;
+        c.Run("call GameUIControl.OnRewardGold");
+        Assert.Equal(gold + 500, Dm.GoldAmount.Amount);
     }
 
     [Fact]

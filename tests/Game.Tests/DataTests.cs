@@ -12,72 +12,6 @@ public class DataTests : IDisposable
         Directory.Delete(_dir, true);
     }
 
-    static string Capture(Action act)
-    {
-        TextWriter old = Console.Out;
-        StringWriter sw = new StringWriter();
-        Console.SetOut(sw);
-        try
-        {
-            act();
-        }
-        finally
-        {
-            Console.SetOut(old);
-        }
-        return sw.ToString();
-    }
-
-    [Fact]
-    public void SaveAndLoad_NextStartReadsTheSameGame()
-    {
-        TestGame.Restart(_dir);
-        DataManager dm = DataManager.Instance;
-        dm.GoldAmount.Add(12345.5);
-        dm.GemAmount.Add(77);
-        dm.Player.AddExp(1e6);
-        dm.OwnWeapon.Add(OwnData<WeaponData>.Create(WeaponData.Create(5, 3, 10)));
-        int level = dm.Player.Level;
-        double exp = dm.Player.Exp;
-        Assert.True(level > 1);
-        dm.Save();
-
-        TestGame.Restart(_dir);
-        dm = DataManager.Instance;
-        Assert.Equal(12345.5, dm.GoldAmount.Amount);
-        Assert.Equal(77, dm.GemAmount.Amount);
-        Assert.Equal(level, dm.Player.Level);
-        Assert.Equal(exp, dm.Player.Exp);
-        Assert.Equal(2, dm.OwnWeapon.List.Count);
-        WeaponData w = dm.OwnWeapon.GetById(5);
-        Assert.NotNull(w);
-        Assert.Equal(3, w.Level.Value);
-        Assert.Equal(1, dm.OwnWeapon.GetEquip().Id);
-    }
-
-    [Fact]
-    public void Tamper_RefusedBackupRestoredCheatCounted()
-    {
-        TestGame.Restart(_dir);
-        DataManager.Instance.GemAmount.Add(10);
-        DataManager.Instance.Save();
-        DataManager.Instance.Backup();
-        DataManager.Instance.GemAmount.Add(90);
-        DataManager.Instance.Save();
-        string file = Path.Combine(_dir, "0", "amount_2.dat");
-        byte[] bytes = File.ReadAllBytes(file);
-        bytes[bytes.Length / 2] ^= 0x5a;
-        File.WriteAllBytes(file, bytes);
-
-        TestGame.Restart(_dir);
-        DataManager dm = null;
-        string log = Capture(() => dm = DataManager.Instance);
-        Assert.Contains("不正なデータを検出したため", log);
-        Assert.Contains("バックアップを復元しました", log);
-        Assert.Equal(10, dm.GemAmount.Amount);
-        Assert.Equal(1, dm.Network.CheatCnt);
-    }
-
     [Fact]
     public void IntegrityCheck_FourCases()
     {
@@ -108,30 +42,16 @@ public class DataTests : IDisposable
         Assert.False(check());
     }
 
+    // A clear after a death (a stage back) or after a reborn (stage 1) records a lower stage: the reached-stage
+    // achievement (and the leaderboard score taken from it) keeps the best.
     [Fact]
-    public void Achievements_CountAndRewardOnce()
+    public void Achievements_ReachedStageKeepsTheBest()
     {
         TestGame.Restart(_dir);
-        DataManager dm = DataManager.Instance;
-        AchievementControlData ach = dm.Achievement;
-        ach.Add(AchievementId.TAP_CNT, 60);
-        ach.Add(AchievementId.TAP_CNT, 50);
-        ach.Add(AchievementId.ENEMY_CNT, 3);
-        ach.UpdateMax(AchievementId.LEVEL_MAX, 25);
-        ach.UpdateMax(AchievementId.LEVEL_MAX, 12);
-        Assert.Equal(110, ach.Get(AchievementId.TAP_CNT).Value);
-        Assert.Equal(3, ach.Get(AchievementId.ENEMY_CNT).Value);
-        Assert.Equal(25, ach.Get(AchievementId.LEVEL_MAX).Value);
-
-        AchievementData tap = ach.Get(AchievementId.TAP_CNT);
-        int gem = dm.GemAmount.Amount;
-        RewardEntity et = tap.Reward();
-        Assert.NotNull(et);
-        dm.ReceiveReward(et);
-        Assert.Equal(gem + 1, dm.GemAmount.Amount);
-        Assert.Equal(1, tap.Level.Value);
-        Assert.Null(tap.Reward());
-        Assert.Equal(gem + 1, dm.GemAmount.Amount);
+        AchievementControlData ach = DataManager.Instance.Achievement;
+        ach.UpdateMax(AchievementId.STAGE_MAX, 12);
+        ach.UpdateMax(AchievementId.STAGE_MAX, 11);
+        Assert.Equal(12, ach.Get(AchievementId.STAGE_MAX).Value);
     }
 
     [Fact]

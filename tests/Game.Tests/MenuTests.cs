@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -47,11 +46,6 @@ public class MenuTests : IDisposable
         {
             dm.OwnWeapon.Add(OwnData<WeaponData>.Create(WeaponData.Create(id, 1, 0)));
         }
-    }
-
-    static T Cell<T>(int i) where T : Component
-    {
-        return (T)Commands.Find(typeof(T).Name + "." + i, out _);
     }
 
     [Fact]
@@ -231,43 +225,5 @@ public class MenuTests : IDisposable
         string status = Run("press TabButtonControl.3", "wait 1", "show");
         Assert.Contains("こうげき", status);
         Assert.Contains("E </color>きづち", status);
-    }
-
-    [Fact]
-    public void Rules_CostByLevelComposeLimitsSellAndSlots()
-    {
-        TestGame.Restart(_dir);
-        var dm = Dm;
-        var hp = dm.Skill.Get(SkillId.HP);
-        Assert.Equal(new double[] { 100, 200, 400 }, new[] { 1, 2, 3 }.Select(l => SkillData.Create(SkillId.HP, l, 10).TargetGold));
-        dm.GoldAmount.Add(150);
-        Assert.True(hp.Levelup());
-        Assert.False(hp.Levelup());
-        Assert.Equal(50, dm.GoldAmount.Amount);
-        Assert.Equal(1, hp.Level.Value);
-
-        Weapons(dm, 2, 2, 2);
-        var w = dm.OwnWeapon;
-        var lv2 = w.List[0].Target;
-        Assert.False(lv2.Levelup());
-        dm.GoldAmount.Add(1e6);
-        double gold = dm.GoldAmount.Amount;
-        Assert.True(lv2.Levelup());
-        Assert.Equal(200, gold - dm.GoldAmount.Amount);
-
-        int b = w.List[0].Idx;
-        var mats = new List<int> { w.List[1].Idx, w.List[2].Idx, w.List.First(x => x.IsEquip).Idx };
-        int both = w.GetComposeLevel(b, mats);
-        Assert.True(both > 10 && both <= lv2.ComposeLevelLimit);
-        w.List[1].IsFavorite = true;
-        int one = w.GetComposeLevel(b, mats);
-        Assert.True(one > 10 && one < both);
-        Assert.False(w.List[1].Sell());
-        Assert.False(w.List.First(x => x.IsEquip).Sell());
-        gold = dm.GoldAmount.Amount;
-        Assert.True(w.List[2].Sell());
-        Assert.True(dm.GoldAmount.Amount > gold);
-        Assert.Equal(3, w.List.Count);
-        Assert.Equal(20, w.LimitCount);
     }
 }

@@ -1,11 +1,13 @@
 using System;
 using System.Diagnostics;
+using System.Linq;
 using System.Threading;
 using GameServer;
 using UnityEngine;
 using Xunit;
 
-// Issue 9: the network jobs through NetworkManager as the game calls it, against the server stand-in in-process.
+// Issue 9: the network jobs through NetworkManager as the game calls it (J29, J38: through stage clears and starts),
+// against the server stand-in in-process.
 public class NetworkTests : IDisposable
 {
     private readonly Server _server = new Server { Log = null };
@@ -53,6 +55,48 @@ public class NetworkTests : IDisposable
         return Data.Account;
     }
 
+    // The game saved past the tutorial at stage serial with a strong hero, today's bonus taken and the rate prompt
+    // answered, then started at GameScene.
+    private Commands StartAt(int serial)
+    {
+        DataManager dm = DataManager.Instance;
+        dm.Quest.SelectedDetail().AddResult(true, 3, true);
+        dm.Quest.CurrentSerial.Value = serial;
+        dm.ReceiveReward(RewardEntity.CreateGold(1e9));
+        foreach (SkillId id in new[] { SkillId.HP, SkillId.ATTACK, SkillId.DEFENSE, SkillId.AGILITY })
+        {
+            for (int i = 0; i < 30; i++)
+            {
+                dm.Skill.Get(id).Levelup();
+            }
+        }
+        dm.Player.SyncLastStatusData();
+        dm.Game.UpdateLoginDate();
+        dm.Game.IsRated = true;
+        dm.Save();
+        Commands c = TestGame.Start(_path, "GameScene");
+        c.Run("wait 2");
+        return c;
+    }
+
+    // Taps as a player does (every 4th a charged one), with a little wall time for the HTTP thread, until done().
+    private static string Play(Commands c, Func<bool> done)
+    {
+        string log = "";
+        for (int i = 0; i < 400 && !done(); i++)
+        {
+            log += c.Run(i % 4 == 3 ? "touch 1" : "touch 0.1") + c.Run("wait 0.2");
+            Thread.Sleep(2);
+        }
+        Assert.True(done());
+        return log;
+    }
+
+    private static string Press(string tab)
+    {
+        return "press TabButtonControl." + Scenes.Live().OfType<TabButtonControl>().ToList().FindIndex(t => t.name == tab);
+    }
+
     [Fact]
     public void AccountSyncCreatesTheUserThenUpdatesItAndSurvivesNoServer()
     {
@@ -74,44 +118,47 @@ public class NetworkTests : IDisposable
     }
 
     [Fact]
-    public void NewBestIsPostedOnceAndTheNextUserReplyBringsRanks()
+    public void StageClearsPostTheScoresOnceAndTheRanksThatComeBackShowInTheLeaderboardList()
     {
         string account = NewAccount();
+        Commands c = StartAt(9);
         DataManager dm = DataManager.Instance;
-        dm.Achievement.UpdateMax(AchievementId.STAGE_MAX, 12);
-        dm.Game.AddDistance(500);
-        Assert.True(Call(Net.PostLeaderboards).IsSuccess);
-        Assert.Equal(12, _server.GetUser(account).Score1);
-        Assert.Equal(500, _server.GetUser(account).Score2);
-        Assert.Equal(12, dm.Leaderboard.Get(LeaderboardId.Quest).Score);
+        Play(c, () => dm.Quest.CurrentSerial.Value == 10);
+        Assert.True(Until(() => dm.Leaderboard.Get(LeaderboardId.Quest).Score == 9));
+        Assert.Equal(9, _server.GetUser(account).Score1);
+        Assert.Equal(Math.Round(dm.Game.DistanceTotal, MidpointRounding.AwayFromZero), _server.GetUser(account).Score2);
+        Assert.Equal(0, dm.Leaderboard.Get(LeaderboardId.Quest).Rank);
 
-        bool called = false;
-        dm.Achievement.UpdateMax(AchievementId.STAGE_MAX, 13);
-        Net.PostLeaderboards(r => called = true);
-        Assert.True(Call(Net.GetUser).IsSuccess);
-        Assert.False(called);
-        Assert.Equal(12, _server.GetUser(account).Score1);
-        Assert.Equal(1, dm.Leaderboard.Get(LeaderboardId.Quest).Rank);
-        Assert.Equal(1, dm.Leaderboard.Get(LeaderboardId.Quest).RankTotal);
+        Play(c, () => dm.Quest.CurrentSerial.Value == 11);
+        Assert.True(Until(() => dm.Leaderboard.Get(LeaderboardId.Quest).Rank == 1));
+        Assert.Equal(9, _server.GetUser(account).Score1);
+
+        // The list takes the ranked boards when the scene is built: the next start shows them.
+        c = TestGame.Start(_path, "GameScene");
+        c.Run("wait 2");
+        c.Run(Press("StatusTab"));
+        c.Run(Press("LeaderboardScroller2Tab"));
+        string list = c.Run("show LeaderboardScroller");
+        Assert.Contains("_rankTxt: <color=#FFFFFFFF>1</color><color=#999EA8FF>/1位", list);
+        Assert.Contains("_infoTxt: 9\n", list);
     }
 
     [Fact]
-    public void NoticeArrivesIsClearedOnTheServerAndGrantsItsGemsOnce()
+    public void NoticeArrivesWithTheResultIsClearedOnTheServerAndTheNextStageStartGrantsItsGemsOnce()
     {
         string account = NewAccount();
+        Commands c = StartAt(12);
         DataManager dm = DataManager.Instance;
+        int gem = dm.GemAmount.Amount;
         _server.SetNotice(account, 30, "gift");
-        Call(Net.GetUser);
-        Assert.Equal("gift", Data.NoticeMsg);
-        Assert.True(Until(() => Data.NoticeStatus == 2));
+        string log = Play(c, () => dm.Network.NoticeStatus == 3);
+        Assert.Contains("msg: gift\n[GEM: 30]", log);
+        Assert.Equal(gem + 30, dm.GemAmount.Amount);
         Assert.Equal(0, _server.GetUser(account).NoticeStatus);
 
-        int gem = dm.GemAmount.Amount;
-        Action<int, string> grant = (g, msg) => OSManager.Instance.ShowMessage("", msg, "OK", r => dm.ReceiveReward(RewardEntity.CreateGem(g)));
-        Net.CompleteNotice(grant);
-        Net.CompleteNotice(grant);
-        Call(Net.GetUser);
-        Net.CompleteNotice(grant);
+        int serial = dm.Quest.CurrentSerial.Value;
+        log = Play(c, () => dm.Quest.CurrentSerial.Value > serial);
+        Assert.DoesNotContain("[GEM", log + c.Run("wait 4"));
         Assert.Equal(gem + 30, dm.GemAmount.Amount);
     }
 
