@@ -47,7 +47,7 @@ namespace EazyTools.SoundManager
         private static readonly Dictionary<int, Audio> _audios = new Dictionary<int, Audio>();
         private static int _nextId;
 
-        public static float globalVolume { get; set; }
+        public static float globalVolume { get; set; } = 1f;
 
         public static int PlayMusic(AudioClip clip, float volume, bool loop, bool persist, float fadeInSeconds, float fadeOutSeconds)
         {

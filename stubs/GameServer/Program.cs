@@ -7,29 +7,16 @@ namespace GameServer
 {
     public static class Program
     {
-        // dotnet run --project stubs/GameServer -- [port] [--identifier ID] [--version LATEST] [--no-hash-check]
+        // dotnet run --project stubs/GameServer -- [port]
         public static int Main(string[] args)
         {
             int port = 0;
             Server server = new Server();
             for (int i = 0; i < args.Length; i++)
             {
-                string a = args[i];
-                if (a == "--identifier" && i + 1 < args.Length)
+                if (!int.TryParse(args[i], out port) || port < 0 || port > 65535)
                 {
-                    server.Identifier = args[++i];
-                }
-                else if (a == "--version" && i + 1 < args.Length)
-                {
-                    server.LatestVersion = args[++i];
-                }
-                else if (a == "--no-hash-check")
-                {
-                    server.CheckHash = false;
-                }
-                else if (!int.TryParse(a, out port) || port < 0 || port > 65535)
-                {
-                    Console.Error.WriteLine("usage: GameServer [port] [--identifier ID] [--version LATEST] [--no-hash-check]");
+                    Console.Error.WriteLine("usage: GameServer [port]");
                     return 2;
                 }
             }

@@ -145,14 +145,6 @@ namespace GameServer
             }
         }
 
-        public List<User> GetUsers()
-        {
-            lock (_lock)
-            {
-                return _users.Values.Select(u => u.Copy()).ToList();
-            }
-        }
-
         public static string Sha256Hex(string s)
         {
             byte[] h = SHA256.HashData(Encoding.UTF8.GetBytes(s));

@@ -73,10 +73,6 @@ namespace UnityEngine
         public static float time { get; internal set; }
 
         public static float deltaTime { get; internal set; }
-
-        public static float unscaledTime { get; internal set; }
-
-        public static int frameCount { get; internal set; }
     }
 
     public static class Screen

@@ -30,8 +30,8 @@ namespace UnityEngine
 
         public static string PersistentDataPath = Env("GAME_DATA_PATH",
             System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".local", "share", "tapHammers"));
-        public static string Identifier = Env("GAME_IDENTIFIER", "jp.fenmerio.tapHammers");
-        public static string Version = Env("GAME_VERSION", "1.0.0");
+        public static string Identifier = "jp.fenmerio.tapHammers";
+        public static string Version = "1.0.0";
         public static string GameServerUrl = Env("GAMESERVER_URL", null);
 
         internal static bool AssetBuilding
@@ -83,8 +83,6 @@ namespace UnityEngine
         {
             Time.deltaTime = deltaTime;
             Time.time += deltaTime;
-            Time.unscaledTime += deltaTime;
-            Time.frameCount++;
             _inFrame = true;
             try
             {
@@ -185,8 +183,7 @@ namespace UnityEngine
             Resources.ClearCache();
             _pendingScene = null;
             _buildDepth = _assetDepth = _messageDepth = 0;
-            Time.time = Time.deltaTime = Time.unscaledTime = 0f;
-            Time.frameCount = 0;
+            Time.time = Time.deltaTime = 0f;
             DG.Tweening.DOTween.KillAll();
         }
 
@@ -200,7 +197,7 @@ namespace UnityEngine
             }
             foreach (GameObject go in _objects.ToArray())
             {
-                if (!go._destroyed && (object)go._transform._parent == null && !go._dontDestroy)
+                if (!go._destroyed && (object)go._transform._parent == null)
                 {
                     DestroyNow(go);
                 }

@@ -11,7 +11,6 @@ namespace UnityEngine
         internal bool _activeSelf = true;
         internal bool _isAsset;
         internal bool _sceneBuilt;
-        internal bool _dontDestroy;
         internal bool _building;
 
         public GameObject() : this("New Game Object")

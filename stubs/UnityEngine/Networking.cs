@@ -7,26 +7,26 @@ using System.Threading.Tasks;
 
 namespace UnityEngine.Networking
 {
-    public class UnityWebRequest : IDisposable
+    public class UnityWebRequest
     {
         public const string PlaceholderServer = "https://www.gameserver.example";
 
         private static readonly HttpClient Client = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
 
+        private readonly string _url;
+        private readonly string _method;
         private readonly byte[] _body;
         private volatile bool _isDone;
         private UnityWebRequestAsyncOperation _operation;
 
         private UnityWebRequest(string url, string method, byte[] body)
         {
-            this.url = url;
-            this.method = method;
+            _url = url;
+            _method = method;
             _body = body;
             downloadHandler = new DownloadHandler();
         }
 
-        public string url { get; set; }
-        public string method { get; set; }
         public DownloadHandler downloadHandler { get; set; }
         public bool isDone { get { return _isDone; } }
         public bool isNetworkError { get; private set; }
@@ -60,7 +60,7 @@ namespace UnityEngine.Networking
             if (_operation == null)
             {
                 _operation = new UnityWebRequestAsyncOperation(this);
-                string target = RewriteUrl(url);
+                string target = RewriteUrl(_url);
                 Task.Run(() => SendAsync(target));
             }
             return _operation;
@@ -70,7 +70,7 @@ namespace UnityEngine.Networking
         {
             try
             {
-                using (var msg = new HttpRequestMessage(new HttpMethod(method), target))
+                using (var msg = new HttpRequestMessage(new HttpMethod(_method), target))
                 {
                     if (_body != null)
                     {
@@ -106,22 +106,18 @@ namespace UnityEngine.Networking
             }
             return ex is TaskCanceledException ? "Request timeout" : ex.Message;
         }
-
-        public void Dispose()
-        {
-        }
     }
 
     public class UnityWebRequestAsyncOperation : AsyncOperation
     {
+        private readonly UnityWebRequest _request;
+
         internal UnityWebRequestAsyncOperation(UnityWebRequest request)
         {
-            webRequest = request;
+            _request = request;
         }
 
-        public UnityWebRequest webRequest { get; private set; }
-
-        public new bool isDone { get { return webRequest.isDone; } }
+        public new bool isDone { get { return _request.isDone; } }
     }
 
     public class DownloadHandler
