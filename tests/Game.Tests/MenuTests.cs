@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -228,5 +229,27 @@ public class MenuTests : IDisposable
         string status = Run("press TabButtonControl.3", "wait 1", "show");
         Assert.Contains("こうげき", status);
         Assert.Contains("E </color>きづち", status);
+    }
+
+    // The branches the menu jobs rest on that no job test takes: a level-up without the gold is refused, and a
+    // protected (favourite) material adds nothing to the compose level.
+    [Fact]
+    public void Rules_LevelupRefusedWithoutGold_FavouriteMaterialAddsNoComposeLevel()
+    {
+        TestGame.Restart(_dir);
+        var dm = Dm;
+        var hp = dm.Skill.Get(SkillId.HP);
+        dm.GoldAmount.Add(150);
+        Assert.True(hp.Levelup());
+        Assert.False(hp.Levelup());
+        Assert.Equal(50, dm.GoldAmount.Amount);
+        Assert.Equal(1, hp.Level.Value);
+
+        Weapons(dm, 2, 2, 2);
+        var w = dm.OwnWeapon;
+        var mats = new List<int> { w.List[1].Idx, w.List[2].Idx };
+        int both = w.GetComposeLevel(w.List[0].Idx, mats);
+        w.List[1].IsFavorite = true;
+        Assert.True(w.GetComposeLevel(w.List[0].Idx, mats) < both);
     }
 }
