@@ -96,21 +96,27 @@ public class Commands
                 Frames(1);
                 break;
             case "show": Show(line.Length > 5 ? line.Substring(5) : null); break;
-            case "pause": Engine.SendApplicationPause(true); Frames(1); _paused = true; break;
+            case "pause": Pause(); break;
             case "resume": _paused = false; Engine.SendApplicationPause(false); Frames(1); break;
             case "quit": Leave(); break;
             default: Console.WriteLine("unknown command: " + cmd); break;
         }
     }
 
-    // Leaving the app sends it to the background first (OnApplicationPause(true), as on a phone), then stops.
+    // The app goes to the background: OnApplicationPause(true) on every live behaviour, one frame.
+    private void Pause()
+    {
+        Engine.SendApplicationPause(true);
+        Frames(1);
+        _paused = true;
+    }
+
+    // Leaving the app sends it to the background first (as on a phone), then stops.
     public void Leave()
     {
         if (!_paused)
         {
-            Engine.SendApplicationPause(true);
-            Frames(1);
-            _paused = true;
+            Pause();
         }
         Quit = true;
     }
@@ -167,7 +173,7 @@ public class Commands
             used = 2;
         }
         rest = string.Join(".", parts.Skip(used));
-        var all = Scenes.Live().Concat(Scenes.Live(true).Where(x => !x.gameObject.activeInHierarchy)).ToList();
+        var all = Scenes.Live(true).OrderBy(x => !x.gameObject.activeInHierarchy).ToList();
         var list = all.Where(c => c.GetType().Name == parts[0]).ToList();
         if (list.Count == 0)
         {

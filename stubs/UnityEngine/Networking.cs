@@ -27,7 +27,7 @@ namespace UnityEngine.Networking
             downloadHandler = new DownloadHandler();
         }
 
-        public DownloadHandler downloadHandler { get; set; }
+        public DownloadHandler downloadHandler { get; private set; }
         public bool isDone { get { return _isDone; } }
         public bool isNetworkError { get; private set; }
         public string error { get; private set; }

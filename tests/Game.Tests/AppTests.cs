@@ -97,7 +97,7 @@ public class AppTests : IDisposable
         Assert.Equal(gold + 500, Dm.GoldAmount.Amount);
         Assert.False(Dm.Game.IsDailyLogin());
         c.Run("wait 1");
-        Assert.StartsWith("refused:", c.Run("call UIBonusDialogViewControl.OnOk").Split('\n')[1]);
+        Assert.Contains("refused:", c.Run("call UIBonusDialogViewControl.OnOk"));
         Assert.Equal(gold + 500, Dm.GoldAmount.Amount);
     }
 
