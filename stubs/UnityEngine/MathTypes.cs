@@ -178,6 +178,17 @@ namespace UnityEngine
             return point.x >= xMin && point.x < xMax && point.y >= yMin && point.y < yMax;
         }
 
+        // allowInverse: a negative width or height spans to the left or downwards.
+        public bool Contains(Vector3 point, bool allowInverse)
+        {
+            if (!allowInverse)
+            {
+                return Contains(point);
+            }
+            var r = new Rect(Mathf.Min(x, xMax), Mathf.Min(y, yMax), Mathf.Abs(width), Mathf.Abs(height));
+            return r.Contains(point);
+        }
+
         public override string ToString()
         {
             return string.Format(CultureInfo.InvariantCulture, "(x:{0:F2}, y:{1:F2}, width:{2:F2}, height:{3:F2})", x, y, width, height);

@@ -171,7 +171,8 @@ public class HorizonAttackEntity : AttackEntity
 		}
 
 		float _backDis = LEAD_DISTANCE;
-		float _fDis = _distanceNow - _backDis;
+		float _fDis = ( _direction == AttackDirection.LEFT )
+			? _backDis - _distanceNow : _distanceNow - _backDis;
 		Vector2 _basePos = new Vector2( _position.x + _fDis, _position.y );
 		float _dis = Vector2.Distance( _basePos, _targetMinVec );
 		if( _dis < SINGLE_ATTACK_POS_Y ) {
@@ -180,7 +181,7 @@ public class HorizonAttackEntity : AttackEntity
 
 		// 範囲指定
 		Rect _rect = new Rect( _position, new Vector2( _fDis, SINGLE_ATTACK_POS_Y ) );
-		if( _rect.Contains( _targetMinVec ) ) {
+		if( _rect.Contains( _targetMinVec, true ) ) {
 			return _baseAttack;
 		}
 
