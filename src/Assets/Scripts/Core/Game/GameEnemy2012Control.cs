@@ -86,7 +86,14 @@ public class GameEnemy2012Control : GameEnemyControl
     /// ********************************************
     protected override void RunAttack()
     {
+        var prevAttackCnt = _attackCnt;
+
         base.RunAttack();
+
+        if (_attackCnt == prevAttackCnt)
+        {
+            return;
+        }
 
         if (_attackCnt <= 1)
         {
