@@ -225,6 +225,8 @@ public class GameEnemyControl : GameObjectControl
         }
         else
         {
+            _isAttack = false;
+
             if (_moveTw != null)
             {
                 _moveTw.Kill(true);
