@@ -152,6 +152,24 @@ public class PlayTests : IDisposable
     }
 
     [Fact]
+    public void J6_ClearingTheLastStageOfQuest20ReloadsTheSceneWithQuest1()
+    {
+        Commands cmds = StartAt(200, dm =>
+        {
+            while (dm.Player.Level < 300)
+            {
+                dm.Player.AddExp(1e9);
+            }
+        });
+        GameControl game = Access.GameCtl;
+        Assert.True(Tap(cmds, () => game == null, 60));
+        Assert.Contains("IsUpdateQuestId: 前回:20, 今回:1 = True", _log);
+        Assert.Equal(201, DataManager.Instance.Quest.CurrentSerial.Value);
+        cmds.Run("wait 1");
+        Assert.Contains("_titleTxt: " + DataManager.Instance.Quest.SelectedQuest().Name, cmds.Run("show"));
+    }
+
+    [Fact]
     public void J7_KillsGiveGoldAndExpLevelUpReleasesSpecials()
     {
         Commands cmds = StartAt(2, dm =>

@@ -200,8 +200,8 @@ public class QuestControlData : ControlData<QuestData>, ISave
         {
             var prevQuestId = GetQuestId(_prevSerial);
             var nextQuestId = GetQuestId(CurrentSerial.Value);
-            Debug.LogFormat("IsUpdateQuestId: 前回:{0}, 今回:{1} = {2}", prevQuestId, nextQuestId, prevQuestId < nextQuestId);
-            return (prevQuestId < nextQuestId);
+            Debug.LogFormat("IsUpdateQuestId: 前回:{0}, 今回:{1} = {2}", prevQuestId, nextQuestId, prevQuestId != nextQuestId);
+            return (prevQuestId != nextQuestId);
         }
     }
 
@@ -555,6 +555,10 @@ public class QuestControlData : ControlData<QuestData>, ISave
             if (isTouch)
             {
                 ClearCntNoTap = 0;
+            }
+            else
+            {
+                ClearCntNoTap++;
             }
 
             // 最も進行したステージのクリアのみ加算
