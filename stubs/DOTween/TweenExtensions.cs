@@ -95,13 +95,13 @@ namespace DG.Tweening
             return t;
         }
 
-        public static void Goto(this Tween t, float to)
+        public static void Goto(this Tween t, float to, bool andPlay = false)
         {
             if (t == null || !t._active || t._sequenced)
             {
                 return;
             }
-            t._playing = false;
+            t._playing = andPlay;
             t.Seek(to < 0f ? 0f : to, false);
         }
 

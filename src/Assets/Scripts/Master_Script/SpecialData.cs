@@ -390,11 +390,12 @@ public class SpecialData : LevelData<SpecialData>, IEquipData, IPauseControl, IR
         {
             return;
         }
-        if (_tw.IsPlaying())
+        bool isPlaying = _tw.IsPlaying();
+        if (isPlaying)
         {
             _tw.Pause();
         }
-        _tw.Goto(time);
+        _tw.Goto(time, isPlaying);
     }
     /// <summary>
     /// 経過時間をログ出力する
@@ -490,6 +491,7 @@ public class SpecialData : LevelData<SpecialData>, IEquipData, IPauseControl, IR
         RunTimeMax = runTime;
         RecoveryTimeMax = recoveryTime;
         TargetGold = gold;
+        _releasePlayerLevel = releasePlayerLevel;
         Color = clr;
     }
     /// <summary>
