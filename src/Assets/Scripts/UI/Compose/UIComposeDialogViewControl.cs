@@ -102,6 +102,11 @@ public class UIComposeDialogViewControl : UIDialogViewControl
     /// <summary> 合成対象データ </summary>
     protected Data _dt;
 
+    /// <summary> 表示画像の初期回転 </summary>
+    private Quaternion _defaultShowImgRot;
+    /// <summary> 表示画像の初期スケール </summary>
+    private Vector3 _defaultShowImgScale;
+
     //--------------------------------------------------------
     // アクセッサ定義
     //--------------------------------------------------------
@@ -133,6 +138,9 @@ public class UIComposeDialogViewControl : UIDialogViewControl
         _scrollerCtl.OnUpdate += OnUpdateScroller;
         // 合成結果エンティティクリア
         LastResultEt = null;
+        // 表示画像の初期状態を保持
+        _defaultShowImgRot = _showImg.rectTransform.rotation;
+        _defaultShowImgScale = _showImg.rectTransform.localScale;
 
         base.Awake();
     }
@@ -180,6 +188,10 @@ public class UIComposeDialogViewControl : UIDialogViewControl
 
         // 合成タイプの設定
         _scrollerCtl.BaseData = _dt;
+
+        // 表示画像の回転、サイズを初期状態に戻す
+        _showImg.rectTransform.rotation = _defaultShowImgRot;
+        _showImg.rectTransform.localScale = _defaultShowImgScale;
 
         if (_dt as OwnData<WeaponData> != null) {
             OwnData<WeaponData> ownDt = (OwnData<WeaponData>)_dt;
