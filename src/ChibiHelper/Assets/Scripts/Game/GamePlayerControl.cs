@@ -1439,7 +1439,9 @@ public class GamePlayerControl : GameHpControl {
 		var s = DOTween.Sequence();
 		s.AppendInterval( hitsecond );
 		s.AppendCallback( () => {
-			OnRunAttack( et );
+			if ( et != null ) {
+				OnRunAttack( et );
+			}
 		});
 
 		// 終了
@@ -1448,7 +1450,7 @@ public class GamePlayerControl : GameHpControl {
 
 		_attackTwList.Add( s );
 
-		if ( _isSpShadow ) {
+		if ( _isSpShadow && et != null ) {
 			var et2 = new AttackEntity();
 			et2.Copy( et );
 			et2.IsShadow = true;
