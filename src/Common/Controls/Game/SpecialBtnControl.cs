@@ -83,8 +83,10 @@ public class SpecialBtnControl : UIButtonControl
 
 		_barImg.Alpha(0);
 
-		_spImg.sprite = null;
-		_spDisImg.sprite = null;
+		if (_specialDt == null) {
+			_spImg.sprite = null;
+			_spDisImg.sprite = null;
+		}
 	}
 
 	protected void OnDestroy() {
