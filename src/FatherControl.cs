@@ -23,6 +23,7 @@ public class FatherControl : MonoBehaviour
 	protected void OnDestroy()
 	{
 		GameResourceControl.Instance.OnUpdateAll -= OnResourceLoaded;
+		AnimEnd();
 	}
 
 	protected void Update()
