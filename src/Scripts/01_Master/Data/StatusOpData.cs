@@ -270,7 +270,9 @@ public class EquipStatusOpData : StatusOpData
 	
 	public EquipStatusOpData Copy()
 	{
-		EquipStatusOpData returnDt = Create( Id );
+		EquipStatusOpData returnDt = new EquipStatusOpData();
+		returnDt.Id = Id;
+		returnDt.SetData( Type, ValueType, Value, Cost );
 		return returnDt;
 	}
 	
