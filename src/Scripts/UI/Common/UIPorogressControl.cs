@@ -211,7 +211,7 @@ public class UIProgressControl : MonoBehaviour
             return;
         }
 
-        ProgressColorEntity prev = null;
+        ProgressColorEntity prev = this._colorList[0];
         ProgressColorEntity ent = null;
         for (int i=0; i<this._colorList.Count; i++)
         {
