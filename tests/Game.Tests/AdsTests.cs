@@ -1,7 +1,7 @@
 using System;
 using Xunit;
 
-// Issue 7 (J24, J25): the video reward and the interstitial as GameUIControl runs them after a cleared stage.
+// The video reward and the interstitial as GameUIControl runs them after a cleared stage (J24, J25).
 public class AdsTests
 {
     private static DataManager Dm { get { return DataManager.Instance; } }

@@ -5,7 +5,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Issue 13: treasure stage, bonuses, rest reward, menus and pause, settings, how-to, credits, toasts, rate, save.
+// Treasure stage, bonuses, rest reward, menus and pause, settings, how-to, credits, toasts, rate, save.
 public class AppTests : IDisposable
 {
     readonly string _dir = TestGame.NewDataPath();

@@ -6,7 +6,7 @@ using GameServer;
 using UnityEngine;
 using Xunit;
 
-// Issue 9: the network jobs through NetworkManager as the game calls it (J29, J38: through stage clears and starts),
+// The network jobs through NetworkManager as the game calls it (J29, J38: through stage clears and starts),
 // against the server stand-in in-process.
 public class NetworkTests : IDisposable
 {

@@ -6,7 +6,7 @@ using GameServer;
 using UnityEngine;
 using Xunit;
 
-// Issue 9 through the host's scenes: ErrorScene on a suspended account and back (J42), the network test screen (J43).
+// The server jobs through the host's scenes: ErrorScene on a suspended account and back (J42), the network test screen (J43).
 public class ServerSceneTests : IDisposable
 {
     private readonly Server _server = new Server { Log = null };

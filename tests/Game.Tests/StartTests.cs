@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Issue 8 (J0-J3; J43 is in ServerSceneTests) and issue 6 in play: the start through the host's scenes; the fade view's priority rule.
+// The start (J0-J3; J43 is in ServerSceneTests) through the host's scenes; the fade view's priority rule.
 public class StartTests
 {
     private static GameData Game { get { return DataManager.Instance.Game; } }
