@@ -154,13 +154,7 @@ public class PlayTests : IDisposable
     [Fact]
     public void J6_ClearingTheLastStageOfQuest20ReloadsTheSceneWithQuest1()
     {
-        Commands cmds = StartAt(200, dm =>
-        {
-            while (dm.Player.Level < 300)
-            {
-                dm.Player.AddExp(1e9);
-            }
-        });
+        Commands cmds = StartAt(200, Strong);
         GameControl game = Access.GameCtl;
         Assert.True(Tap(cmds, () => game == null, 60));
         Assert.Contains("IsUpdateQuestId: 前回:20, 今回:1 = True", _log);
