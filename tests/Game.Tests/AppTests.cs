@@ -321,6 +321,8 @@ public class AppTests : IDisposable
         c.Run("resume");
         Assert.InRange(Dm.Game.CloseSec, 30, 40);
         Assert.False(btn.Visible);
+        c.Run("pause");
+        Assert.Contains("動画: ", c.Run("resume")); // back within a second: no reward, but the buttons are updated
 
         c.Run("pause");
         SetDate(Dm.Network, "CloseUtcDate", DateTime.UtcNow.AddHours(-2));

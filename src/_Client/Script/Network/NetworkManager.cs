@@ -256,6 +256,7 @@ public class NetworkManager : Singleton<NetworkManager>
                     compAct();
                     return;
                 }
+                compAct();
             }
         } else {
 			isNeedServerDate = true;
